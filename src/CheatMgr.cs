@@ -25,7 +25,7 @@ public class CheatMgr : MonoBehaviour
 	void CheatMaxLevel()
 	{
 		// Writes progress keys directly; values take effect only when the managers reload them.
-		PlayerPrefs.SetInt("MyLevel", 699);
+		PlayerPrefs.SetString("MyLevel", "699");
 		PlayerPrefs.SetString("MyLevelLong", "699");
 		PlayerPrefs.SetString("MyGold", "1");
 		PlayerPrefs.SetString("MyGoldB", "0");

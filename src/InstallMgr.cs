@@ -75,6 +75,20 @@ public class InstallMgr : MonoBehaviour
         PlayerPrefs.SetString("MyRuby", "1");
         PlayerPrefs.SetInt("TapLv", 1);
         PlayerPrefs.SetInt("SeleteMap", 0);
+        //SystemMgr
+        PlayerPrefs.SetString("MyLevelLong", "1");
+        PlayerPrefs.SetInt("UnitCount", 1);
+        PlayerPrefs.SetInt("UnitDigGold", 1);
+        PlayerPrefs.SetInt("UnitSpeed", 1);
+        PlayerPrefs.SetInt("UnitDigTime", 1);
+        PlayerPrefs.SetInt("UnitCriRate", 1);
+        PlayerPrefs.SetInt("HomeLevel", 1);
+        PlayerPrefs.SetInt("FeverCharge", 1);
+        PlayerPrefs.SetInt("SkillCooltime", 1);
+        // 1 is neutral in SystemMgr's buff formulas, and RebirthInfo counts rebirths as RebirthLv - 1.
+        PlayerPrefs.SetInt("BuffEarnGoldUp", 1);
+        PlayerPrefs.SetInt("BuffLvupGoldDown", 1);
+        PlayerPrefs.SetInt("RebirthLv", 1);
         //MapState
         for (int i = 0; i < 5; i++)
         {

@@ -12,6 +12,7 @@ public class PlayTimeMgr : MonoBehaviour {
 	/// </summary>
 	void Start () {
 		OnApplicationFocus(true);
+		StartCoroutine(PlayTimeSave());
 	}
 	
 	void OnApplicationFocus(bool focusStatus){
@@ -37,6 +38,8 @@ public class PlayTimeMgr : MonoBehaviour {
 		}
 		Debug.Log("delayTime is " + _delayTime.ToString());
 		GameMgr._gameMgr.SubmitDelayTimeGold(_delayTime);	
+		SystemMgr._systemMgr.SubmitDelayTimeGold(_delayTime);
+		ConquestMgr._conquestMgr.SendMessage("SubmitDelayTimeCount", _delayTime);
 		// Resets the stamp right away so the same gap is not credited twice.
 		SaveCurrentSystemTime();
 	}

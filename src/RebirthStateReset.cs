@@ -13,7 +13,7 @@ public class RebirthStateReset : MonoBehaviour {
 	}
 	
 	private void RebirthGoStateReset(){
-		PlayerPrefs.SetInt("MyLevel", 1);
+		PlayerPrefs.SetString("MyLevel", "1");
 		PlayerPrefs.SetString("MyLevelLong", "1");
 		PlayerPrefs.SetString("MyGold", "1");
 		PlayerPrefs.SetString("MyGoldB", "0");

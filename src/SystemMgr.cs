@@ -328,7 +328,7 @@ public class SystemMgr : MonoBehaviour
             AchieveMgr._achieveMgr.CheckAchieveData(0, (int)_myLevel);
         }
 
-        if (_rateIt == false)
+        if (GameMgr._gameMgr._rateIt == false)
         {
             if (_myLevel > 109)
             {

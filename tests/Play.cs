@@ -53,7 +53,12 @@ public static class Play
 		return g;
 	}
 
-	public static void Click(string path) { Assert.True(UICamera.Tap(Find(path)), path + " can't be tapped"); }
+	/// <summary>A tap, then a frame, as the player program takes one command a frame.</summary>
+	public static void Click(string path)
+	{
+		Assert.True(UICamera.Tap(Find(path)), path + " can't be tapped");
+		Engine.Step();
+	}
 
 	public static void Hold(string path, float seconds)
 	{

@@ -14,14 +14,13 @@ namespace UnityEngine
 		public Vector3 size = new Vector3(1f, 1f, 1f);
 		public bool isTrigger;
 
-		internal bool Overlaps(BoxCollider o)
+		// The box in the world: its middle and its half size.
+		internal void Box(out Vector3 middle, out Vector3 half)
 		{
-			Vector3 a = transform.position + center, b = o.transform.position + o.center;
-			Vector3 sa = transform.lossyScale, sb = o.transform.lossyScale;
-			return Near(a.x, b.x, size.x * sa.x, o.size.x * sb.x) && Near(a.y, b.y, size.y * sa.y, o.size.y * sb.y) && Near(a.z, b.z, size.z * sa.z, o.size.z * sb.z);
+			transform.World(out Vector3 p, out Vector3 s);
+			middle = p + center;
+			half = new Vector3(Math.Abs(size.x * s.x) / 2f, Math.Abs(size.y * s.y) / 2f, Math.Abs(size.z * s.z) / 2f);
 		}
-
-		static bool Near(float a, float b, float sizeA, float sizeB) { return Math.Abs(a - b) * 2f <= Math.Abs(sizeA) + Math.Abs(sizeB); }
 	}
 
 	public class Camera : Behaviour

@@ -15,6 +15,9 @@ namespace UnityEngine
 		const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
 		static readonly List<GameObject> _all = new List<GameObject>();
+		// Scripts with Update or FixedUpdate, and colliders: what each frame looks at.
+		static readonly List<Behaviour> _ticking = new List<Behaviour>();
+		static readonly List<BoxCollider> _colliders = new List<BoxCollider>();
 		static readonly List<Behaviour> _startQueue = new List<Behaviour>();
 		static readonly List<Coroutine> _coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<GameObject, double>> _destroyQueue = new List<KeyValuePair<GameObject, double>>();
@@ -43,7 +46,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject g in _all.ToList()) Kill(g);
-			_all.Clear(); _startQueue.Clear(); _coroutines.Clear(); _destroyQueue.Clear(); _overlaps.Clear();
+			_all.Clear(); _ticking.Clear(); _colliders.Clear(); _startQueue.Clear(); _coroutines.Clear(); _destroyQueue.Clear(); _overlaps.Clear();
 			_pendingScene = null; _pendingOp = null; sceneName = null;
 			frameCount = 0; time = 0;
 			Input.Clear();
@@ -81,6 +84,12 @@ namespace UnityEngine
 		}
 
 		internal static void Register(GameObject g) { _all.Add(g); }
+
+		internal static void Track(Component c)
+		{
+			if (c is BoxCollider box) _colliders.Add(box);
+			else if (c is Behaviour b && (Methods(b.GetType(), "Update").Length > 0 || Methods(b.GetType(), "FixedUpdate").Length > 0)) _ticking.Add(b);
+		}
 
 		static bool Reached(GameObject g) { return !g._isPrefab && !_building && g.activeInHierarchy; }
 
@@ -151,9 +160,8 @@ namespace UnityEngine
 
 		static IEnumerable<Behaviour> Running(string method)
 		{
-			return _all.Where(g => !g._isPrefab && !g._destroyed).SelectMany(g => g._components).OfType<Behaviour>()
-				.Where(b => Methods(b.GetType(), method).Length > 0).ToList()
-				.Where(b => !b._destroyed && b._started && b._enabled && b.gameObject.activeInHierarchy);
+			return _ticking.Where(b => Methods(b.GetType(), method).Length > 0).ToList()
+				.Where(b => !b._destroyed && !b.gameObject._isPrefab && b._started && b._enabled && b.gameObject.activeInHierarchy);
 		}
 
 		internal static IEnumerable<GameObject> Tree(GameObject g)
@@ -290,6 +298,7 @@ namespace UnityEngine
 			List<KeyValuePair<GameObject, double>> _due = _destroyQueue.Where(d => d.Value <= time + 1e-6).ToList();
 			_destroyQueue.RemoveAll(d => d.Value <= time + 1e-6);
 			foreach (KeyValuePair<GameObject, double> d in _due) Kill(d.Key);
+			if (_due.Count > 0) Forget();
 		}
 
 		static void Kill(GameObject g)
@@ -304,12 +313,19 @@ namespace UnityEngine
 			}
 		}
 
+		static void Forget()
+		{
+			_ticking.RemoveAll(b => b._destroyed);
+			_colliders.RemoveAll(b => b._destroyed);
+		}
+
 		static void DoLoad(string name)
 		{
 			if (!_scenes.TryGetValue(name, out Action _build)) { Debug.LogError("Scene '" + name + "' couldn't be loaded"); return; }
 			foreach (GameObject g in _all.Where(g => g.transform.parent == null && !g._dontDestroy).ToList()) Kill(g);
 			_destroyQueue.RemoveAll(d => d.Key._destroyed);
 			_startQueue.RemoveAll(b => b._destroyed);
+			Forget();
 			Console.WriteLine("[scene] " + name);
 			sceneName = name;
 			_building = true;
@@ -405,16 +421,26 @@ namespace UnityEngine
 		// A trigger box gets OnTriggerEnter(other) when another collider's box starts to overlap it.
 		static void Triggers()
 		{
-			List<BoxCollider> _boxes = Live().Where(g => g.activeInHierarchy).SelectMany(g => g._components.OfType<BoxCollider>()).Where(b => b._enabled).ToList();
+			List<BoxCollider> _boxes = _colliders.Where(b => b._enabled && !b._destroyed && !b.gameObject._isPrefab && b.gameObject.activeInHierarchy).ToList();
 			HashSet<(BoxCollider, BoxCollider)> _now = new HashSet<(BoxCollider, BoxCollider)>();
-			foreach (BoxCollider t in _boxes.Where(b => b.isTrigger))
-				foreach (BoxCollider o in _boxes)
-					if (o.gameObject != t.gameObject && t.Overlaps(o)) _now.Add((t, o));
+			if (_boxes.Any(b => b.isTrigger))
+			{
+				Dictionary<BoxCollider, (Vector3, Vector3)> _world = new Dictionary<BoxCollider, (Vector3, Vector3)>();
+				foreach (BoxCollider b in _boxes) { b.Box(out Vector3 m, out Vector3 h); _world[b] = (m, h); }
+				foreach (BoxCollider t in _boxes.Where(b => b.isTrigger))
+					foreach (BoxCollider o in _boxes)
+						if (o.gameObject != t.gameObject && Overlap(_world[t], _world[o])) _now.Add((t, o));
+			}
 			foreach ((BoxCollider, BoxCollider) p in _now)
 				if (!_overlaps.Contains(p) && !p.Item1._destroyed && p.Item1.gameObject.activeInHierarchy)
 					Send(p.Item1.gameObject, "OnTriggerEnter", p.Item2, false);
 			_overlaps.Clear();
 			_overlaps.UnionWith(_now);
+		}
+
+		static bool Overlap((Vector3, Vector3) a, (Vector3, Vector3) b)
+		{
+			return Math.Abs(a.Item1.x - b.Item1.x) <= a.Item2.x + b.Item2.x && Math.Abs(a.Item1.y - b.Item1.y) <= a.Item2.y + b.Item2.y && Math.Abs(a.Item1.z - b.Item1.z) <= a.Item2.z + b.Item2.z;
 		}
 	}
 }

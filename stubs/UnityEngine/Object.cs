@@ -90,6 +90,7 @@ namespace UnityEngine
 			c._gameObject = this;
 			c._seq = Engine.NextSeq();
 			_components.Add(c);
+			Engine.Track(c);
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }

@@ -35,28 +35,24 @@ namespace UnityEngine
 
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
 
-		public Vector3 lossyScale
+		// World position and scale in one walk up the parents.
+		internal void World(out Vector3 position, out Vector3 scale)
 		{
-			get
-			{
-				if (_parent == null) return localScale;
-				Vector3 p = _parent.lossyScale;
-				return new Vector3(p.x * localScale.x, p.y * localScale.y, p.z * localScale.z);
-			}
+			if (_parent == null) { position = localPosition; scale = localScale; return; }
+			_parent.World(out Vector3 p, out Vector3 s);
+			position = new Vector3(p.x + s.x * localPosition.x, p.y + s.y * localPosition.y, p.z + s.z * localPosition.z);
+			scale = new Vector3(s.x * localScale.x, s.y * localScale.y, s.z * localScale.z);
 		}
+
+		public Vector3 lossyScale { get { World(out Vector3 p, out Vector3 s); return s; } }
 
 		public Vector3 position
 		{
-			get
-			{
-				if (_parent == null) return localPosition;
-				Vector3 p = _parent.position, s = _parent.lossyScale;
-				return new Vector3(p.x + s.x * localPosition.x, p.y + s.y * localPosition.y, p.z + s.z * localPosition.z);
-			}
+			get { World(out Vector3 p, out Vector3 s); return p; }
 			set
 			{
 				if (_parent == null) { localPosition = value; return; }
-				Vector3 p = _parent.position, s = _parent.lossyScale;
+				_parent.World(out Vector3 p, out Vector3 s);
 				localPosition = new Vector3(Div(value.x - p.x, s.x), Div(value.y - p.y, s.y), Div(value.z - p.z, s.z));
 			}
 		}

@@ -62,6 +62,9 @@ public class RandomItemCall : MonoBehaviour {
 		// tapped.
 		if(!_isFirstStart){
 			_randomItemCallIcon.transform.localPosition = new Vector3(1000f,0f,0f);     // 숨김
+		}else{
+			// A reloaded scene's icon gets the time left of the countdown that goes on here.
+			_randomItemCallIcon.SendMessage("CooltimeRestart",_currentTime);
 		}
 	}
 

@@ -154,9 +154,9 @@ public class RareItemState : MonoBehaviour {
 			PlayerPrefs.SetInt("Item_"+_questItemId.ToString(), _getItemCount);
 			_clone.SendMessage("SlotStart");
 			
-			// All 20 rare slots are refreshed because several recipes can share the same required
+			// All 30 rare slots are refreshed because several recipes can share the same required
 			// item.
-			for(int i = 0; i < 20; i++){
+			for(int i = 0; i < 30; i++){
 				GameObject.Find("RareItemSlot_"+i.ToString()).SendMessage("ItemGetUpdate");
 			}
 			_itemMgr.EquipItemInfo();
@@ -170,7 +170,7 @@ public class RareItemState : MonoBehaviour {
 			PlayerPrefs.SetInt("EquipRareItem",_itemId);
 			_itemMgr.EquipItemInfo();
 			
-			for(int i = 0; i < 20; i++){
+			for(int i = 0; i < 30; i++){
 				GameObject.Find("RareItemSlot_"+i.ToString()).SendMessage("ItemGetUpdate");
 			}
 		}

@@ -12,8 +12,7 @@ public static class Play
 	public static void Fresh(string server = "http://127.0.0.1:9/")
 	{
 		Engine.Reset();
-		PlayerPrefs.FilePath = null;
-		PlayerPrefs.DeleteAll();
+		PlayerPrefs.FilePath = null; // no file: an empty save
 		Debug.Logs.Clear();
 		AudioSource.played.Clear();
 		Application.platform = RuntimePlatform.Android;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's PlayerPrefs: typed keys (int, float, string) kept in a text
+// Stand-in for the Unity engine's PlayerPrefs: typed keys (int, string) kept in a text
 // file whose path the player program sets, saved on each change, one key a line with its type.
 // As in the engine, GetInt of a key saved as a string gives the default, and the other way round.
 using System.Collections.Generic;
@@ -32,16 +32,12 @@ namespace UnityEngine
 		}
 
 		public static bool HasKey(string key) { return _keys.ContainsKey(key); }
-		public static void DeleteAll() { _keys.Clear(); Save(); }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Get(key, 'i', out string v) ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue; }
-		public static float GetFloat(string key) { return Get(key, 'f', out string v) ? float.Parse(v, CultureInfo.InvariantCulture) : 0f; }
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { return Get(key, 's', out string v) ? v : defaultValue; }
+		public static string GetString(string key) { return Get(key, 's', out string v) ? v : ""; }
 
 		public static void SetInt(string key, int value) { Set(key, 'i', value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Set(key, 'f', value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, 's', value ?? ""); }
 
 		static bool Get(string key, char type, out string value)
@@ -58,7 +54,7 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static void Save()
+		static void Save()
 		{
 			if (_path == null) return;
 			StringBuilder _sb = new StringBuilder();

@@ -40,7 +40,7 @@ public static class Program
 		Stopwatch _clock = Stopwatch.StartNew();
 		Engine.LoadScene("Install");
 		double _busyUntil = 0;
-		string _release = null;
+		GameObject _held = null;
 		while (!_quit)
 		{
 			// One frame per Time.deltaTime of real time.
@@ -49,13 +49,13 @@ public static class Program
 			if (_sleep > 0) Thread.Sleep(_sleep);
 			Engine.Step();
 			if (Engine.time < _busyUntil) continue;
-			if (_release != null) { UICamera.Press(GameObject.Find(_release), false); _release = null; }
-			if (_commands.TryTake(out string _command)) Run(_command.Trim(), ref _busyUntil, ref _release);
+			if (_held != null) { UICamera.Press(_held, false); _held = null; }
+			if (_commands.TryTake(out string _command)) Run(_command.Trim(), ref _busyUntil, ref _held);
 			else if (_commands.IsCompleted) _quit = true;
 		}
 	}
 
-	static void Run(string command, ref double busyUntil, ref string release)
+	static void Run(string command, ref double busyUntil, ref GameObject held)
 	{
 		string[] _words = command.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (_words.Length == 0) return;
@@ -67,9 +67,10 @@ public static class Program
 				if (!UICamera.Tap(GameObject.Find(_name))) Console.WriteLine("(" + _name + " can't be tapped)");
 				break;
 			case "hold":
-				if (UICamera.Press(GameObject.Find(_name), true))
+				GameObject _button = GameObject.Find(_name);
+				if (UICamera.Press(_button, true))
 				{
-					release = _name;
+					held = _button;
 					busyUntil = Engine.time + Seconds(_words, 2);
 				}
 				else Console.WriteLine("(" + _name + " can't be tapped)");

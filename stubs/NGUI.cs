@@ -73,7 +73,7 @@ public static class UICamera
 	/// <summary>The start (true) or end (false) of a press: OnPress(pressed) to the object.</summary>
 	public static bool Press(GameObject go, bool pressed)
 	{
-		if (pressed && !CanTouch(go)) return false;
+		if (go == null || pressed && !CanTouch(go)) return false;
 		Input.mousePosition = go.transform.position;
 		Engine.Send(go, "OnPress", pressed, false);
 		return true;

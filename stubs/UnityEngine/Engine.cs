@@ -117,10 +117,7 @@ namespace UnityEngine
 
 		internal static void EnabledChanged(Behaviour b)
 		{
-			if (!b._enabled || !Reached(b.gameObject)) return;
-			Call(b, "OnEnable");
-			b.OnEngineEnable();
-			QueueStart(b);
+			if (b._enabled && Reached(b.gameObject)) Wake(b);
 		}
 
 		// Awake once, then OnEnable when enabled; Start is queued for the next frame.

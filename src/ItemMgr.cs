@@ -154,5 +154,6 @@ public class ItemMgr : MonoBehaviour
         GameMgr._gameMgr.SendMessage("ShowItemAddMessage", "치트로 아이템 획득");
         GameObject.Find("RareItemSlot_" + _value.ToString()).SendMessage("ItemGetUpdate");
         GameObject.Find("RareItemSlot_1" + _value.ToString()).SendMessage("ItemGetUpdate");
+        GameObject.Find("RareItemSlot_2" + _value.ToString()).SendMessage("ItemGetUpdate");
     }
 }

@@ -175,9 +175,10 @@ public class RandomItemCall : MonoBehaviour {
 		GameMgr._gameMgr.SendMessage("ShowItemAddMessage","["+_itemName+"] "+GET_TRANS);
 		
 		GameObject.Find("RareItemSlot_"+_value.ToString()).SendMessage("ItemGetUpdate");
-		// The "1" prefix reaches a second rare slot for the same item, e.g. item 3 also refreshes
-		// RareItemSlot_13.
+		// The "1" and "2" prefixes reach the second and third rare slots for the same item, e.g. item 3
+		// also refreshes RareItemSlot_13 and RareItemSlot_23.
 		GameObject.Find("RareItemSlot_1"+_value.ToString()).SendMessage("ItemGetUpdate");
+		GameObject.Find("RareItemSlot_2"+_value.ToString()).SendMessage("ItemGetUpdate");
 	}
 	
 	public void ResetRandomItemCall () {

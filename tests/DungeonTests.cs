@@ -325,12 +325,25 @@ public class DungeonTests
 	[Fact]
 	public void RareItems_MakeOnlyWithTheRecipeCountOnEverySlot()
 	{
-		Start();
+		Start(() => { Data("RandomItemDelayTimeValue", "10"); Data("RandomItemValue", "1"); for (int i = 1; i < 10; i++) Set("Item_" + i, 9); });
 		Click("Bn_CheatBuyItem_0");
 		Click("RareItemSlot_0/Bn_MakeItem"); // 1 of 2
 		Assert.Equal((0, 1), (Pref("RareItemGet_0"), Pref("Item_0")));
 		Click("RareItemSlot_1/Bn_EquipItem"); // not owned
 		Assert.False(PlayerPrefs.HasKey("EquipRareItem"));
+		// The tenth item, from the cheat and from the chest, refreshes the third row at once.
+		Click("Bn_CheatBuyItem_1");
+		Assert.Equal("10/10", Text("RareItemSlot_21/Label_QuestItemInfo"));
+		Click("RareItemSlot_21/Bn_MakeItem");
+		Assert.Equal((1, 0), (Pref("RareItemGet_21"), Pref("Item_1")));
+		Until(ChestOn, 12);
+		Click("Icon_RandomIconCall");
+		Click("Bn_StopRandomItemRoll");
+		Wait(0.3f);
+		string slot = "RareItemSlot_2" + Enumerable.Range(2, 8).First(i => Pref("Item_" + i) == 10);
+		Assert.Equal("10/10", Text(slot + "/Label_QuestItemInfo"));
+		Click(slot + "/Bn_MakeItem");
+		Assert.Equal(1, Pref(slot.Replace("Slot", "Get")));
 		Set("Item_0", 10);
 		Reload(0);
 		Click("RareItemSlot_10/Bn_MakeItem"); // 10 of 5

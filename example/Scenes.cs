@@ -444,8 +444,8 @@ public static class Scenes
 		{
 			s._screenGroup = _screen;
 			s._labelLvUpGold = Label("Label_LvUpGold", g, 0, -90).gameObject;
-			s._labelEarnGold = Label("Label_EarnGold", g, 0, -60).gameObject;
 			s._fxGoldLabel = Fx("FxGoldLabel", g);
+			s._labelEarnGold = Label("Label_EarnGold", s._fxGoldLabel).gameObject;
 			s._mapBg = Obj("MapBg", g);
 			s._mapBg.AddComponent<UISprite>();
 			s._mapBgOutline = Obj("MapBgOutline", g, 0, 0, false);

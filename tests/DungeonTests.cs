@@ -21,6 +21,7 @@ public class DungeonTests
 	static int Items() => Enumerable.Range(0, 10).Sum(i => Pref("Item_" + i));
 	static bool ChestOn() => Find("Icon_RandomIconCall").GetComponent<BoxCollider>().enabled;
 	static void Away(double min) => Set("LastPlayTime", DateTime.Now.AddMinutes(-min).ToString());
+	static string Earn(string slot) => Find(slot).GetComponent<SlotState>()._labelEarnGold.GetComponent<UILabel>().text;
 	static double SavedAgo() => (DateTime.Now - Convert.ToDateTime(Str("LastPlayTime"))).TotalSeconds;
 
 	// A fresh install played to Main; setup runs at Login, before Main loads.
@@ -76,7 +77,8 @@ public class DungeonTests
 		gold = G._myGold;
 		Wait(3.1f);
 		Assert.True(G._myGold >= gold + 10 + 2);
-		Assert.True(Active("Slot_2/FxGoldLabel(Clone)"));
+		Assert.Equal("2", Text("Slot_2/FxGoldLabel(Clone)/Label_EarnGold")); // each payment pops up with its amount
+		Assert.False(Active("Slot_2/Label_EarnGold") || Active("Slot_3/Label_EarnGold"));
 		NoErrors();
 	}
 
@@ -203,7 +205,7 @@ public class DungeonTests
 		Click("Bn_ShowItemGroup");
 		Assert.Equal(1500, At("ItemGroup").y);
 		Assert.Equal(T(45), Text("Label_EquipItemInfo"));
-		Assert.Equal("82", Text("Slot_1/Label_EarnGold"));
+		Assert.Equal("82", Earn("Slot_1"));
 		Click("Bn_CheatBuyItem_0");
 		Click("Bn_CheatBuyItem_0");
 		Assert.Equal((2, "2/2"), (Pref("Item_0"), Text("RareItemSlot_0/Label_QuestItemInfo")));
@@ -211,7 +213,7 @@ public class DungeonTests
 		Assert.Equal((1, 0, "0"), (Pref("RareItemGet_0"), Pref("Item_0"), Text("ItemSlot_0/Label_ItemCount")));
 		Assert.Equal("\n" + T(0) + "5%", Text("Label_EquipItemInfo"));
 		Assert.Equal("★" + T(0) + "5%\n", Text("Label_BuffInfo"));
-		Assert.Equal("86", Text("Slot_1/Label_EarnGold"));
+		Assert.Equal("86", Earn("Slot_1"));
 		Click("RareItemSlot_0/Bn_EquipItem");
 		Assert.Equal(0, PlayerPrefs.GetInt("EquipRareItem", -1));
 		NoErrors();
@@ -361,7 +363,7 @@ public class DungeonTests
 		long gold = G._myGold;
 		Click("Slot_1/GroupHeroHelp");
 		Assert.Equal((gold + 2 * 5, 0), (G._myGold, Items())); // slot gold x 5
-		Assert.Equal("2", Text("Slot_1/Label_EarnGold"));
+		Assert.Equal("2", Earn("Slot_1"));
 		Until(() => Active("Slot_1/GroupHeroHelp"), 10); // the count was freed
 		NoErrors();
 	}

@@ -355,9 +355,6 @@ public static class Scenes
 		Add<BN_SendMessageWithInt>(_achieveSlot, b => { b._sendMessageTarget = _achieveObj; b._message = "GetAhieveReward"; });
 		Add<ObjectLink>(_achieveSlot, l => l._object = new[] { Label("Label_Title", _achieveSlot).gameObject, Label("Label_State", _achieveSlot).gameObject, Label("Label_Reward", _achieveSlot).gameObject, Obj("Notice", _achieveSlot) });
 
-		// Kingdom
-		Kingdom(_kingdom, _systemMgrObj, _rebirthObj);
-
 		// Mini game
 		GameObject _miniGameBk = MiniGame(_mini, _backKeyObj);
 
@@ -383,6 +380,7 @@ public static class Scenes
 			m._heroObjLink = Link("DungeonHeroLink", Heroes(), true);
 			m._monsterObjLink = Link("DungeonMonsterLink", Many(6, i => AnimatedPrefab("Monster_" + i)), true);
 		});
+		Kingdom(_kingdom, _systemMgrObj, _rebirthObj); // its SystemMgr wakes after GameMgr, whose purse it uses
 		Add<AudioSource>(_gameMgrObj, a => a.playOnAwake = false);
 		Add<AudioSource>(_systemMgrObj, a => a.playOnAwake = false);
 		Add<BackKeyMgr>(_backKeyObj, b =>

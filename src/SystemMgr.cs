@@ -12,9 +12,10 @@ public class SystemMgr : MonoBehaviour
     public GameObject[] _eventFx;
     public GameObject[] _levelupBn;
     public UILabel[] _ingameLabel;
-    public long _myGold;
-    public long _myRuby;
-    public long _myGoldB;
+    // One purse: the kingdom earns and spends GameMgr's gold and rubies.
+    public long _myGold { get { return GameMgr._gameMgr._myGold; } set { GameMgr._gameMgr._myGold = value; } }
+    public long _myRuby { get { return GameMgr._gameMgr._myRuby; } set { GameMgr._gameMgr._myRuby = value; } }
+    public long _myGoldB { get { return GameMgr._gameMgr._myGoldB; } set { GameMgr._gameMgr._myGoldB = value; } }
     public float _feverCount;
     public long _unitDigGold;
     public float _unitSpeed;

@@ -22,6 +22,8 @@ public class DungeonTests
 	static bool ChestOn() => Find("Icon_RandomIconCall").GetComponent<BoxCollider>().enabled;
 	static void Away(double min) => Set("LastPlayTime", DateTime.Now.AddMinutes(-min).ToString());
 	static string Earn(string slot) => Find(slot).GetComponent<SlotState>()._labelEarnGold.GetComponent<UILabel>().text;
+	// Both parts pay into one purse: this stops the kingdom's pay (its second tick, units coming home) so a dungeon sum is exact.
+	static void KingdomStill() { Find("SystemMgr").SetActive(false); foreach (GameObject u in GameObject.FindGameObjectsWithTag("Hero")) u.SetActive(false); }
 	static double SavedAgo() => (DateTime.Now - Convert.ToDateTime(Str("LastPlayTime"))).TotalSeconds;
 
 	// A fresh install played to Main; setup runs at Login, before Main loads.
@@ -86,6 +88,7 @@ public class DungeonTests
 	public void Job5_TapGold_PaysLevelsUpAndTapBoxSlides()
 	{
 		Start();
+		KingdomStill();
 		long gold = G._myGold;
 		Click("Bn_TapGold");
 		Assert.Equal(gold + 5, G._myGold);
@@ -128,6 +131,7 @@ public class DungeonTests
 		Click("MapState_1/Bn_MapChange");
 		Assert.Equal(1, Pref("SeleteMap"));
 		Until(() => Text("Label_DungeonName") == T(16), 2);
+		KingdomStill();
 		gold = G._myGold;
 		Wait(3.6f); // map 0 (slot 1 at level 1) pays 2 gold every 3-3.5 s
 		Assert.Equal(gold + 2, G._myGold);
@@ -144,7 +148,7 @@ public class DungeonTests
 		Set("MyGold", "1000");
 		Engine.LoadScene("Main");
 		Engine.Step();
-		Assert.Equal(1000 + 10 * 2 * 5, G._myGold); // minutes x 2 gold (map 0) x 5
+		Assert.Equal(1000 + 10 * 2 * 5 + 10, G._myGold); // minutes x 2 gold (map 0) x 5, and the kingdom's minutes x 1
 		Assert.Equal(230, At("Label_DelayTimeGold").y);
 		Wait(1.1f);
 		Assert.Equal(("10", "10"), (Str("ConquestContryCount0"), Text("Conquest0/Label_ContryCount"))); // level 1 x 10
@@ -155,7 +159,7 @@ public class DungeonTests
 		Away(20);
 		long gold = G._myGold;
 		Focus(true);
-		Assert.Equal(gold + 200, G._myGold);
+		Assert.Equal(gold + 200 + 20, G._myGold);
 		Wait(0.5f);
 		Assert.Equal("10", Str("ConquestContryCount0"));
 		Wait(0.6f); // after 1 s
@@ -296,7 +300,7 @@ public class DungeonTests
 		Assert.Equal((gold, 1700f), (G._myGold, At("Label_DelayTimeGold").y));
 		Away(5 * 24 * 60);
 		Focus(true);
-		Assert.Equal(gold + 48 * 60 * 2 * 5, G._myGold);
+		Assert.Equal(gold + 48 * 60 * (2 * 5 + 1), G._myGold);
 		Wait(1.1f);
 		Assert.Equal(("0", "0"), (Str("ConquestContryCount0"), Text("Conquest0/Label_ContryCount")));
 		NoErrors();

@@ -19,16 +19,18 @@ public class KingdomTests
 	static string S(string k) => PlayerPrefs.GetString(k);
 	static void Click(params string[] paths) { foreach (string p in paths) Play.Click(p); }
 
-	// An install played to Main, its save changed, then Main again.
+	// An install played to Main, its save changed, then Main again; the dungeon's slot 1 is shut,
+	// as both parts pay into one purse and the kingdom's sums are read here.
 	static void MainWith(Action save)
 	{
 		Play.ToMain();
+		PlayerPrefs.SetInt("Map_0_SlotLv_1", 0);
 		save();
 		Engine.LoadScene("Main");
 		Play.Wait(3);
 	}
 
-	// Steps until done(SystemMgr's gain in the last frame); returns it.
+	// Steps until done(the purse's gain in the last frame); returns it.
 	static long StepUntil(Func<long, bool> done, float seconds)
 	{
 		long _last = Gold, _gain = 0;
@@ -109,6 +111,23 @@ public class KingdomTests
 		Assert.Equal(("MAX", "MAX"), (T("Label_BuyBuffEarnGoldUpGold"), T("Label_BuyBuffLvupGoldDownGold")));
 		Assert.Equal(("6", "12", "1"), (T("Label_TapGoldInGame"), T("Label_UnitDigGoldInGame"), T("Label_UnitCountGold"))); // 3 * 0.4
 		Assert.Equal("357", S("MyRuby")); // 3102 - 25 - 1850 - 870
+		Play.NoErrors();
+	}
+
+	[Fact]
+	public void OnePurse_DungeonShopGoldPaysAKingdomUpgrade_TheRestStaysAfterMainLoads()
+	{
+		MainWith(() => { PlayerPrefs.SetString("MyRuby", "20"); PlayerPrefs.SetInt("SkillCooltime", 20); }); // costs 344,000
+		long _gold = Gold;
+		Click("Bn_OpenShop", "Bn_BuyGoldB", "Bn_OpenKingdom", "Bn_SkillCooltimeDown");
+		Assert.Equal((21, "0"), (I("SkillCooltime"), T("Label_MyRuby")));
+		long _left = Gold;
+		Assert.InRange(_left - _gold, 10_000_000 - 344_000, 10_000_000 - 344_000 + 3); // a tick may pay 1
+		Assert.Equal(_left.ToString("###,###"), T("Label_MyGold"));
+		Play.Wait(1.1f); // the kingdom's second tick saves the purse
+		Engine.LoadScene("Main");
+		Engine.Step();
+		Assert.InRange(Gold, _left, _left + 3);
 		Play.NoErrors();
 	}
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop: object life cycle (Awake, OnEnable, Start,
-// Update, FixedUpdate), coroutines, SendMessage, Instantiate, Destroy, scene loading, fixed-step
-// time and trigger colliders. The player program registers scenes built in code and steps frames.
+// Update, FixedUpdate, OnDestroy), coroutines, SendMessage, Instantiate, Destroy, scene loading,
+// fixed-step time and trigger colliders. The player program registers scenes built in code and steps frames.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -248,6 +248,11 @@ namespace UnityEngine
 			return c;
 		}
 
+		internal static void StopCoroutines(MonoBehaviour owner)
+		{
+			foreach (Coroutine c in _coroutines) if (ReferenceEquals(c._owner, owner)) c._done = true;
+		}
+
 		static void Advance(Coroutine c)
 		{
 			bool _more;
@@ -304,6 +309,7 @@ namespace UnityEngine
 			if (g.transform.parent != null) g.transform.parent._children.Remove(g.transform);
 			foreach (GameObject o in Tree(g).ToList())
 			{
+				foreach (Behaviour b in o._components.OfType<Behaviour>().Where(b => b._awoken).ToList()) Call(b, "OnDestroy");
 				o._destroyed = true;
 				foreach (Component c in o._components) c._destroyed = true;
 				_all.Remove(o);

@@ -292,7 +292,10 @@ public class AchieveMgr : MonoBehaviour {
 					_bnAchieveAGroup[i].GetComponent<ObjectLink>()._object[3].SetActive (false);
 				}
 				if(_check == 0){
-					_addText.text = "KKKKK";
+					PlayerPrefs.SetInt("AchieveA" + i.ToString(), 1);
+					_addText.text = _getReward;
+					_bnAchieveAGroup[i].GetComponent<BoxCollider>().enabled = true;
+					_bnAchieveAGroup[i].GetComponent<UISprite>().color = new Color(1f, 1f, 1f);
 				}
 				
 			}else if(_nowLevel < _guideAchieveA[i]){// 조건 미달성

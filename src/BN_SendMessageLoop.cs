@@ -20,7 +20,7 @@ public class BN_SendMessageLoop : MonoBehaviour
 
 	/// <summary>
 	/// Toggles on each press event: the first starts the repeat loop, the next stops it; the loop
-	/// itself checks _pressToggle before re-arming.
+	/// itself checks _pressToggle before re-arming, and a new press first stops a loop still waiting.
 	/// </summary>
 	void OnPress()
 	{
@@ -33,6 +33,7 @@ public class BN_SendMessageLoop : MonoBehaviour
 		{
 			_pressToggle = true;
 			_isFirst = true;
+			StopAllCoroutines();
 			StartCoroutine(CallSendMessage());
 		}
 	}

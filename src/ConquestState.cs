@@ -206,8 +206,8 @@ public class ConquestState : MonoBehaviour
 	{
 		if(_conquestLv > 0 && _delayTime >= 1f)
 		{
-			// Offline gain uses level times whole elapsed seconds, not minutes as the live loop
-			// does. Example: level 2, 30.7s gives 60.
+			// _delayTime is in minutes (PlayTimeMgr), so offline gain is level times whole minutes,
+			// the live loop's rate. Example: level 2, 30.7 minutes gives 60.
 			_conquestContryCount += _conquestLv * (long)_delayTime;
 
 			if(_conquestContryCount > _conquestCountMax)

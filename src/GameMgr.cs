@@ -355,7 +355,7 @@ public class GameMgr : MonoBehaviour
 		long _tapLvupGoldValue = _systemDataMgr._tapLvupGoldValue;
 		// The level-up cost grows with the cube of the tap level and is reduced by the tap
 		// level-up discount percentage.
-		_tapLvUpGold =  (_tapLv * _tapLv * _tapLv) * _tapLvupGoldValue;
+		_tapLvUpGold =  ((long)_tapLv * _tapLv * _tapLv) * _tapLvupGoldValue;
 
 		long _tapBuffLvup = (long)( _tapLvUpGold * ((_buffTapLvupGold + _purchaseBuffTapLvupGold) *0.01f) );
 		_tapLvUpGold = _tapLvUpGold - _tapBuffLvup;

@@ -15,6 +15,10 @@ public class LanguageMgr : MonoBehaviour {
 
 		ChangeLanguage();
 	}
+
+	void OnDestroy () {
+		LanguageDataLoad._languageChange -= new LanguageDataLoad.LanguageChange(ChangeLanguage);
+	}
 	
 	private void ChangeLanguage(){
 		// Throws if _textId is not among the loaded TRANS_ keys.

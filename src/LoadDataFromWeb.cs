@@ -50,6 +50,7 @@ public class LoadDataFromWeb : MonoBehaviour {
 		}
 		else{
 			_dataText = www.text;
+			www.Dispose();
 			// Success requires "?xml" at index 1, as in text that starts with "<?xml"; anything
 			// else, such as an error page, counts as a missing file.
 			int _checkValue = _dataText.IndexOf("?xml");

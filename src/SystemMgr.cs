@@ -445,7 +445,7 @@ public class SystemMgr : MonoBehaviour
 
                 // Uses the same 100-unit threshold as SpawnUnit, so an extra unit either gets an
                 // object or joins the over-unit income, never both.
-                if (_unitCount < 100)
+                if (_unitCount <= 100)
                 {
                     _unitObj = RandomHeroObjCall();
                     GameObject _clone = (GameObject)Instantiate(_unitObj);
@@ -453,7 +453,7 @@ public class SystemMgr : MonoBehaviour
                     _clone.GetComponent<UnitMove>().enabled = true;
                     _clone.SetActive(true);
                 }
-                else if (_unitCount >= 100)
+                else if (_unitCount > 100)
                 {
                     _unitOverCount++;
 

@@ -222,6 +222,11 @@ public class UnitMove : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        SystemMgr._stateChange -= ReadState;
+    }
+
     void ReadState()
     {
         _speed = SystemMgr._systemMgr._unitSpeed;

@@ -71,6 +71,12 @@ public class DungeonTests
 		Hold("Slot_1/GroupSlotLvUp/Bn_SlotLvUp", 1.6f); // at once, after 1.1 s, then every 0.4 s
 		Wait(1);
 		Assert.Equal((5, 0), (Pref("Map_0_SlotLv_1"), Pref("Map_0_SlotLv_2"))); // level 5 unlocks slot 2
+		GameObject lvUp = Find("Slot_1/GroupSlotLvUp/Bn_SlotLvUp");
+		UICamera.Press(lvUp, true);
+		UICamera.Press(lvUp, false);
+		Hold("Slot_1/GroupSlotLvUp/Bn_SlotLvUp", 1.6f); // pressed again at once: one loop, as above
+		Wait(1);
+		Assert.Equal(9, Pref("Map_0_SlotLv_1"));
 		Assert.Equal("80", Text("Slot_2/Label_LvUpGold"));
 		Click("Slot_2");
 		Assert.False(Active("Slot_1/GroupSlotLvUp"));
@@ -105,6 +111,10 @@ public class DungeonTests
 		Click("Bn_ShowTapBox");
 		Assert.Equal(-1000, At("TapBoxGroup").y);
 		NoErrors();
+		Set("TapLv", 1300);
+		Reload(0);
+		Assert.Equal("4,394,000,000", Text("Label_TapLvUpGold")); // 1300^3 x 2, past int
+
 	}
 
 	[Fact]
@@ -184,6 +194,10 @@ public class DungeonTests
 		string shown = roll.spriteName;
 		Wait(0.1f);
 		Assert.NotEqual(shown, roll.spriteName);
+		Click("Icon_RandomIconCall");
+		int turns = 0;
+		for (int f = 0; f < 50; f++) { shown = roll.spriteName; Engine.Step(); if (shown != roll.spriteName) turns++; }
+		Assert.InRange(turns, 9, 11);
 		Click("Bn_StopRandomItemRoll");
 		Wait(0.3f);
 		Assert.Equal(1, Items());

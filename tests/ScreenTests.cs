@@ -188,11 +188,17 @@ public class ScreenTests
 			Assert.False(Play.Find(s + "2").GetComponent<BoxCollider>().enabled);
 		}
 		Assert.Equal("1,500", Play.Text("AchieveC1/Label_Reward"));
+
+		// A level saved without a dungeon level-up (Option's Bn_CheatMaxLevel) reaches AchieveA2
+		// while its state is still 0: after the reload it is claimable.
+		PlayerPrefs.SetString("MyLevel", "20");
+		Engine.LoadScene("Main");
+		Play.Wait(3);
+		Play.Click("Bn_OpenAchieve");
+		Assert.Equal(("Get reward", true), (Play.Text("AchieveA2/Label_State"), Play.Find("AchieveA2").GetComponent<BoxCollider>().enabled));
 		Play.NoErrors();
 	}
 
-	// A level saved without a dungeon level-up (Option's Bn_CheatMaxLevel) has reached every
-	// player-level achievement; after the reload they must be claimable.
 	[Fact]
 	public void MiniGame_KillsPayGoldTimesLevel_SpawnsSpeedUpAfter20_BestScoreKept()
 	{

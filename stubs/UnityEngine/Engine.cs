@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's player loop: object life cycle (Awake, OnEnable, Start,
 // Update, FixedUpdate, OnDestroy), coroutines, SendMessage, Instantiate, Destroy, scene loading,
-// fixed-step time and trigger colliders. The player program registers scenes built in code and steps frames.
+// fixed-step time and trigger colliders. The player program registers scenes built in code and
+// steps frames.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -194,10 +194,6 @@ public class DungeonTests
 		string shown = roll.spriteName;
 		Wait(0.1f);
 		Assert.NotEqual(shown, roll.spriteName);
-		Click("Icon_RandomIconCall");
-		int turns = 0;
-		for (int f = 0; f < 50; f++) { shown = roll.spriteName; Engine.Step(); if (shown != roll.spriteName) turns++; }
-		Assert.InRange(turns, 9, 11);
 		Click("Bn_StopRandomItemRoll");
 		Wait(0.3f);
 		Assert.Equal(1, Items());

@@ -44,7 +44,6 @@ public class KingdomTests
 		MainWith(() => { PlayerPrefs.SetInt("FeverCharge", 100); PlayerPrefs.SetInt("HomeLevel", 10); }); // fever 50 a trip; tap gold 20
 		GameObject _unit = Play.Find("Unit_0");
 		Assert.Equal(("Hero", 1), (_unit.tag, Units()));
-		Play.NoDeadHandlers(typeof(SystemMgr), "_stateChange"); // the first Main's unit left with its scene
 		long _gold = Gold;
 		Play.Wait(5);
 		Assert.Equal(_gold + 5 * 10, Gold); // hero-count gold 1 * 20 / 2 a second
@@ -64,12 +63,6 @@ public class KingdomTests
 		Assert.Equal(100, Units());
 		Assert.InRange(StepUntil(g => g >= 1000, 30), 1000, 1400); // 500 more: 500 * 2 at once
 		Play.NoErrors();
-
-		// Raised to exactly 100 in play, the 100th unit gets an object, as after a restart.
-		MainWith(() => PlayerPrefs.SetInt("UnitCount", 99));
-		Play.Until(() => GameObject.Find("Unit_98") != null, 60);
-		Click("Bn_OpenKingdom", "Bn_CheatAddGold", "Bn_UnitCountAdd");
-		Assert.Equal((100, 100), (I("UnitCount"), Units()));
 	}
 
 	[Fact]

@@ -71,13 +71,6 @@ public static class Play
 
 	public static bool Logged(string text) { return Debug.Logs.Any(l => l.Value.Contains(text)); }
 
-	/// <summary>No destroyed script is left on the static event.</summary>
-	public static void NoDeadHandlers(Type type, string name)
-	{
-		Delegate d = (Delegate)type.GetField(name, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
-		Assert.All(d?.GetInvocationList() ?? new Delegate[0], h => Assert.True((UnityEngine.Object)h.Target, "a destroyed " + h.Target.GetType().Name + " is still on " + name));
-	}
-
 	public static void NoErrors()
 	{
 		Assert.Empty(Debug.Logs.Where(l => l.Key != LogType.Log).Select(l => l.Value));

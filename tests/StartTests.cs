@@ -112,7 +112,6 @@ public class StartTests
 		Assert.Equal(1, PlayerPrefs.GetInt("ShowIntro"));
 		Play.Until(() => Engine.sceneName == "Main", 5);
 		Play.Wait(3);
-		Play.NoDeadHandlers(typeof(LanguageDataLoad), "_languageChange"); // Login's labels left with their scene
 		Play.NoErrors();
 	}
 

@@ -114,7 +114,6 @@ public class DungeonTests
 		Set("TapLv", 1300);
 		Reload(0);
 		Assert.Equal("4,394,000,000", Text("Label_TapLvUpGold")); // 1300^3 x 2, past int
-
 	}
 
 	[Fact]

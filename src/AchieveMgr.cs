@@ -402,7 +402,7 @@ public class AchieveMgr : MonoBehaviour {
 		// ================= 그룹A 슬롯 생성 ===================//
 		
 		for(int i=0; i < 7; i++){
-			GameObject _newBnObj = (GameObject)GameObject.Instantiate(_bnAchieveOrigin);
+			GameObject _newBnObj = GameObject.Instantiate(_bnAchieveOrigin);
 			_bnAchieveAGroup[i] = _newBnObj;
 			_bnAchieveAGroup[i].name = _groupDataName[0] + i.ToString();
 			_bnAchieveAGroup[i].transform.parent = _groupAchieveAll[0].transform;
@@ -417,7 +417,7 @@ public class AchieveMgr : MonoBehaviour {
 		}
 		_addY = 325f; // 초기값 혹은 다음값 할당
 		for(int i=0; i < 7; i++){
-			GameObject _newBnObj = (GameObject)GameObject.Instantiate(_bnAchieveOrigin);
+			GameObject _newBnObj = GameObject.Instantiate(_bnAchieveOrigin);
 			_bnAchieveBGroup[i] = _newBnObj;
 			_bnAchieveBGroup[i].name = _groupDataName[1] + i.ToString();	
 			_bnAchieveBGroup[i].transform.parent = _groupAchieveAll[1].transform;
@@ -431,7 +431,7 @@ public class AchieveMgr : MonoBehaviour {
 		}
 		_addY = 325f;
 		for(int i=0; i < 7; i++){
-			GameObject _newBnObj = (GameObject)GameObject.Instantiate(_bnAchieveOrigin);
+			GameObject _newBnObj = GameObject.Instantiate(_bnAchieveOrigin);
 			_bnAchieveCGroup[i] = _newBnObj;
 			_bnAchieveCGroup[i].name = _groupDataName[2] + i.ToString();	
 			_bnAchieveCGroup[i].transform.parent = _groupAchieveAll[2].transform;

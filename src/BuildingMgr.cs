@@ -37,7 +37,7 @@ public class BuildingMgr : MonoBehaviour
 
 		for (int _i = 0; _i < 7; _i++)
 		{
-			GameObject _clone = (GameObject)Instantiate(_buildingSlotOrizin);
+			GameObject _clone = Instantiate(_buildingSlotOrizin);
 
 			_buildingAll[_i] = _clone.GetComponent<BuildingState>();
 

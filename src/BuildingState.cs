@@ -126,7 +126,7 @@ public class BuildingState : MonoBehaviour
 	{
 		SystemMgr._systemMgr.SubmitEventGold(_buildingGetGold);
 
-		GameObject _clone = (GameObject)Instantiate(_fxGetGold);
+		GameObject _clone = Instantiate(_fxGetGold);
 		_clone.transform.parent = _buildingIcon.transform;
 		_clone.transform.localPosition = new Vector3(0f, 0f, 0f);
 		_clone.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -176,7 +176,7 @@ public class BuildingState : MonoBehaviour
 	void SoundPlayLevelup()
 	{
 		GameObject _clonePanel = GameObject.Find("Sound_Levelup");
-		GameObject _clone = (GameObject)Instantiate(_clonePanel);
+		GameObject _clone = Instantiate(_clonePanel);
 		_clone.GetComponent<SoundCall>().enabled = true;
 	}
 }

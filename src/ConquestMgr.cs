@@ -43,7 +43,7 @@ public class ConquestMgr : MonoBehaviour
 
 		for (int _i = 0; _i < 5; _i++)
 		{
-			GameObject _clone = (GameObject)Instantiate(_conquestSlotOrizin);
+			GameObject _clone = Instantiate(_conquestSlotOrizin);
 
 			_conquestAll[_i] = _clone.GetComponent<ConquestState>();
 

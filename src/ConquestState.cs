@@ -244,7 +244,7 @@ public class ConquestState : MonoBehaviour
 	void SoundPlayLevelup()
 	{
 		GameObject _clonePanel = GameObject.Find("Sound_Levelup");
-		GameObject _clone = (GameObject)Instantiate(_clonePanel);
+		GameObject _clone = Instantiate(_clonePanel);
 		_clone.GetComponent<SoundCall>().enabled = true;
 	}
 }

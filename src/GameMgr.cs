@@ -181,7 +181,7 @@ public class GameMgr : MonoBehaviour
  		//던젼 슬롯 초기 생성
 		for(int _i = 1; _i < 100; _i++)
 		{
- 			GameObject _clone = Instantiate(_screenObj) as GameObject;
+ 			GameObject _clone = Instantiate(_screenObj);
 			_clone.name = "Slot_" + _i.ToString();
 			_clone.transform.parent = _screenScrollView;
 			_clone.transform.localScale = new Vector3(1,1,1);
@@ -305,7 +305,7 @@ public class GameMgr : MonoBehaviour
 
 	void TapGold(){
 		SubmitTapGold();
-		GameObject _obj = Instantiate(_fxTapGold) as GameObject;
+		GameObject _obj = Instantiate(_fxTapGold);
 		_obj.transform.parent = _fxTapGold.transform.parent;
 		_obj.transform.localScale = new Vector3(1,1,1);
 		Camera _camera = GameObject.Find("Camera_UI_2").GetComponent<Camera>();
@@ -535,7 +535,7 @@ public class GameMgr : MonoBehaviour
 			_value = 20;
 		}
 		else if(_lv > 2 && _lv <= 14){
-			_value = (long)(20 * Mathf.Pow(2, (int)(_lvLong-2)));
+			_value = (long)(20 * Mathf.Pow(2, _lvLong-2));
 		}
 		else
 		{
@@ -593,7 +593,7 @@ public class GameMgr : MonoBehaviour
 		long _valueD = _systemDataMgr._randomGoldValue;
 		_value = _myLevel * _valueD;
 		// Random.Range with ints excludes the upper bound, so the bonus is 1 to 9 percent.
-		float _rng = (float)Random.Range(1,10);
+		float _rng = Random.Range(1,10);
 		_value += (long)(_value * _rng * 0.01f);
 		return _value;
 	}
@@ -1064,7 +1064,7 @@ public class GameMgr : MonoBehaviour
 
 	void FxObjCopyShow(GameObject _obj, GameObject _parent)
 	{
- 		GameObject _cloneObj = Instantiate(_obj) as GameObject;
+ 		GameObject _cloneObj = Instantiate(_obj);
 		_cloneObj.transform.parent = _parent.transform;
 		_cloneObj.transform.localPosition = new Vector3(0, 0 , 0);
 		_cloneObj.transform.localScale = new Vector3(1,1,1);
@@ -1122,7 +1122,7 @@ public class GameMgr : MonoBehaviour
 	void SoundPlayLevelup()
 	{
  		GameObject _obj = GameObject.Find("Sound_Levelup");
- 		GameObject _cloneObj = Instantiate(_obj) as GameObject;
+ 		GameObject _cloneObj = Instantiate(_obj);
 		_cloneObj.GetComponent<SoundCall>().enabled = true;		
 	}
 	
@@ -1130,13 +1130,13 @@ public class GameMgr : MonoBehaviour
 	void SoundPlayClear()
 	{
  		GameObject _obj = GameObject.Find("Sound_Clear");
- 		GameObject _cloneObj = Instantiate(_obj) as GameObject;
+ 		GameObject _cloneObj = Instantiate(_obj);
 		_cloneObj.GetComponent<SoundCall>().enabled = true;		
 	}
 	void SoundPlayAttack()
 	{
  		GameObject _obj = GameObject.Find("Sound_Attack");
- 		GameObject _cloneObj = Instantiate(_obj) as GameObject;
+ 		GameObject _cloneObj = Instantiate(_obj);
 		_cloneObj.GetComponent<SoundCall>().enabled = true;		
 	}
  

@@ -46,7 +46,7 @@ public class ItemMgr : MonoBehaviour
         float _y = 155f;
         for(int i = 0; i < 10; i++)
         {
-            GameObject _itemSlot = GameObject.Instantiate(_itemSlotObj) as GameObject;
+            GameObject _itemSlot = GameObject.Instantiate(_itemSlotObj);
             _itemSlot.name = "ItemSlot_" + i.ToString();
             _itemSlot.transform.parent = _screenScrollView;
             _itemSlot.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -75,7 +75,7 @@ public class ItemMgr : MonoBehaviour
         // A single column with slots 195 apart, so slot 29 ends up at y = 420 - 29*195 = -5235.
         for (int i = 0; i < 30; i++)
         {
-            GameObject _itemSlot = GameObject.Instantiate(_rareItemSlotObj) as GameObject;
+            GameObject _itemSlot = GameObject.Instantiate(_rareItemSlotObj);
             _itemSlot.name = "RareItemSlot_" + i.ToString();
             _itemSlot.transform.parent = _screenScrollViewRare;
             _itemSlot.transform.localScale = new Vector3(1f, 1f, 1f);

@@ -44,7 +44,7 @@ public class LoginMgr : MonoBehaviour {
 		// picked.
 		int _randomValue = Random.Range(0, 9);
 		ObjectLink _objectLink = GameObject.Find("HeroObjLink").GetComponent<ObjectLink>();
-		GameObject _heroObj = Instantiate (_objectLink._object[_randomValue]) as GameObject;
+		GameObject _heroObj = Instantiate (_objectLink._object[_randomValue]);
 		_heroObj.transform.localScale = new Vector3(0.2f, 0.2f, 1);
 		_heroObj.transform.localPosition = new Vector3(0, 0.05f, 0);
 

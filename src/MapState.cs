@@ -195,7 +195,7 @@ public class MapState : MonoBehaviour
         // long as the object lives.
         float _random = Random.Range(3f, 3.5f);
         yield return new WaitForSeconds(_random);
-        GameObject _clone = GameObject.Instantiate(_fxMapGetGold) as GameObject;
+        GameObject _clone = GameObject.Instantiate(_fxMapGetGold);
         _clone.transform.parent = this.transform;
         _clone.transform.localScale = new Vector3(1f, 1f, 1f);
         _clone.transform.localPosition = new Vector3(0f, 0f, 0f);

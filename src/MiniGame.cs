@@ -61,7 +61,7 @@ public class MiniGame : MonoBehaviour
             // delay. The chain of spawns stops once _onGame is false.
             if (_onGame)
             {
-                GameObject _clone = Instantiate(_monsterBox) as GameObject;
+                GameObject _clone = Instantiate(_monsterBox);
                 _clone.transform.parent = _monsterBox.transform.parent;
                 // The integer range gives 0 or 1. Monsters from -500 keep their normal scale, and
                 // those from +500 are mirrored.
@@ -102,7 +102,7 @@ public class MiniGame : MonoBehaviour
         _onGame = false;
         yield return new WaitForSeconds(0.1f);
         _heroBox.SetActive(false);
-        GameObject _clone = Instantiate(_fxHeroDeth) as GameObject;
+        GameObject _clone = Instantiate(_fxHeroDeth);
         _clone.transform.parent = _fxHeroDeth.transform.parent;
         _clone.transform.localScale = new Vector3(1f, 1f, 1f);
         _clone.transform.localPosition = new Vector3(0f, 71f, 0);
@@ -129,7 +129,7 @@ public class MiniGame : MonoBehaviour
             _monDeathCount++;
             MonDeathCountLableUpdate();
             _heroAni.Play("Attack_b");
-            GameObject _clone = Instantiate(_fxHitLabel) as GameObject;
+            GameObject _clone = Instantiate(_fxHitLabel);
             _clone.transform.parent = _fxHitLabel.transform.parent;
             _clone.transform.localScale = new Vector3(1f, 1f, 1f);
             _clone.transform.position = _fxPosition.transform.position;

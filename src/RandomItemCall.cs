@@ -214,7 +214,7 @@ public class RandomItemCall : MonoBehaviour {
 		// The chest effect template is the first entry in the ObjectLink list; the clone is
 		// parented to the item image so it plays at its position.
 		_fxCestOpen			= GameObject.Find("ObjectLink").GetComponent<ObjectLink>()._object[0];
-		GameObject _clone	= Instantiate(_fxCestOpen)as GameObject;
+		GameObject _clone	= Instantiate(_fxCestOpen);
 		_clone				.transform.parent 		= _itemImg.transform;
 		_clone				.transform.localScale 	= new Vector3(1f,1f,1f);
 		_clone				.transform.localPosition= new Vector3(0f,0f,0f);

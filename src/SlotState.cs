@@ -148,7 +148,7 @@ public class SlotState : MonoBehaviour {
 		yield return new WaitForSeconds(_randomTime);
 		_gameMgr.SubmitEventGold(_unitDigGold);
 		
-		GameObject _clone		= Instantiate(_fxGoldLabel)as GameObject;
+		GameObject _clone		= Instantiate(_fxGoldLabel);
 		_clone					.transform.parent 			= this.transform;
 		_clone					.transform.localScale		= new Vector3(1f,1f,1f);
 		_clone					.transform.localPosition	= new Vector3(0f,10f,0f);
@@ -254,7 +254,7 @@ public class SlotState : MonoBehaviour {
 		if(_isHelpCall == false && GameMgr._gameMgr._helpCount < GameMgr._gameMgr._systemDataMgr._helpMaxCount){
 			_isHelpCall = true;
 			int _randomTime = Random.Range(4,7);
-			yield return new WaitForSeconds((float) _randomTime);
+			yield return new WaitForSeconds(_randomTime);
 			if(_isHelpCall == true){
 				int _randomValue 		= GameMgr._gameMgr._systemDataMgr._helpCallRate;
 				int _random 			= UnityEngine.Random.Range(0,_randomValue);
@@ -285,7 +285,7 @@ public class SlotState : MonoBehaviour {
 			_gameMgr.SubmitEventGold(_helpGetGoldCount);
 			_labelEarnGold.GetComponent<UILabel>().text	= _helpGetGoldCount.ToString();
 			
-			GameObject _clone		= Instantiate(_fxGoldLabel)as GameObject;
+			GameObject _clone		= Instantiate(_fxGoldLabel);
 			_clone					.transform.parent 			= this.transform;
 			_clone					.transform.localScale		= new Vector3(1.5f,1.5f,1f);
 			_clone					.transform.localPosition	= new Vector3(0f,10f,0f);
@@ -299,7 +299,7 @@ public class SlotState : MonoBehaviour {
 	}
 	
 	void FxObjCopyShow (GameObject _obj, GameObject _parent) {
-		GameObject _clone		= Instantiate(_obj)as GameObject;
+		GameObject _clone		= Instantiate(_obj);
 		_clone					.transform.parent 			= _parent.transform;
 		_clone					.transform.localPosition	= new Vector3(0f,0f,0f);
 		_clone					.transform.localScale		= new Vector3(1f,1f,1f);
@@ -334,7 +334,7 @@ public class SlotState : MonoBehaviour {
 	
 	void SetHero () {
 		int _random 			= Random.Range(0,_gameMgr._heroObjLink._object.Length);
-		GameObject _newHero		= Instantiate(_gameMgr._heroObjLink._object[_random])as GameObject;
+		GameObject _newHero		= Instantiate(_gameMgr._heroObjLink._object[_random]);
 		_newHero				.transform.parent 			= _objAni[0].gameObject.transform;
 		_newHero				.transform.localPosition	= new Vector3(-60f,-15f,-1f);
 		_newHero				.transform.localScale		= new Vector3(70f,70f,1f);
@@ -365,7 +365,7 @@ public class SlotState : MonoBehaviour {
 		
 		int _random 	= Random.Range(_value,_max);
 		
-		GameObject _newMons	= Instantiate(_gameMgr._monsterObjLink._object[_random])as GameObject;
+		GameObject _newMons	= Instantiate(_gameMgr._monsterObjLink._object[_random]);
 		_newMons		.transform.parent 			= _objAni[1].gameObject.transform;
 		_newMons		.transform.localPosition	= new Vector3(-60f,-15f,0f);
 		_newMons		.transform.localScale		= new Vector3(70f,70f,1f);

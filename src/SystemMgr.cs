@@ -240,7 +240,7 @@ public class SystemMgr : MonoBehaviour
         PlayerPrefs.SetString("MyGoldB", _myGoldB.ToString());
         MyGoldToTextLabel();
 
-        GameObject _clone = (GameObject)Instantiate(_eventFx[1]);
+        GameObject _clone = Instantiate(_eventFx[1]);
         _clone.transform.parent = GameObject.Find("Panel_Main").transform;
         _clone.transform.localScale = new Vector3(1, 1, 1);
         _clone.transform.localPosition = new Vector3(0, 300, 0);
@@ -273,7 +273,7 @@ public class SystemMgr : MonoBehaviour
         BigNumberAdd(_tapGold);
         MyGoldToTextLabel();
 
-        GameObject _clone = (GameObject)Instantiate(_eventFx[2]);
+        GameObject _clone = Instantiate(_eventFx[2]);
         _clone.transform.parent = GameObject.Find("Panel_Main").transform;
         _clone.transform.localScale = new Vector3(1, 1, 1);
         _clone.transform.localPosition = new Vector3(-10, 330, 0);
@@ -407,7 +407,7 @@ public class SystemMgr : MonoBehaviour
             {
                 yield return new WaitForSeconds(Random.Range(0.3f, 0.5f));
                 _unitObj = RandomHeroObjCall();
-                GameObject _clone = (GameObject)Instantiate(_unitObj);
+                GameObject _clone = Instantiate(_unitObj);
                 _clone.name = "Unit_" + _i.ToString();
                 _clone.tag = "Hero";
                 _clone.GetComponent<UnitMove>().enabled = true;
@@ -448,7 +448,7 @@ public class SystemMgr : MonoBehaviour
                 if (_unitCount <= 100)
                 {
                     _unitObj = RandomHeroObjCall();
-                    GameObject _clone = (GameObject)Instantiate(_unitObj);
+                    GameObject _clone = Instantiate(_unitObj);
                     _clone.tag = "Hero";
                     _clone.GetComponent<UnitMove>().enabled = true;
                     _clone.SetActive(true);
@@ -826,7 +826,7 @@ public class SystemMgr : MonoBehaviour
 
             MyGoldToTextLabel();
             _ingameLabel[1].text = _tapGold.ToString();
-            GameObject _clone = (GameObject)Instantiate(_eventFx[2]);
+            GameObject _clone = Instantiate(_eventFx[2]);
             _clone.transform.parent = GameObject.Find("Panel_Main").transform;
             _clone.transform.localScale = new Vector3(1, 1, 1);
             _clone.transform.localPosition = new Vector3(20, 330, 0);
@@ -906,7 +906,7 @@ public class SystemMgr : MonoBehaviour
 
     void LevelupFxEvent(int _what)
     {
-        GameObject _clone = (GameObject)Instantiate(_eventFx[0]);
+        GameObject _clone = Instantiate(_eventFx[0]);
         _clone.transform.parent = GameObject.Find("ButtonGroup_Down").transform;
         _clone.transform.localScale = new Vector3(1, 1, 1);
         _clone.transform.localPosition = _levelupBn[_what].transform.localPosition;
@@ -1229,7 +1229,7 @@ public class SystemMgr : MonoBehaviour
         GameObject _soundCallObj = GameObject.Find("Sound_Levelup");
         // A copy of the scene's "Sound_Levelup" object is made per level-up, so overlapping
         // level-ups each play their own sound.
-        GameObject _clone = (GameObject)Instantiate(_soundCallObj);
+        GameObject _clone = Instantiate(_soundCallObj);
         _clone.GetComponent<SoundCall>().enabled = true;
     }
 

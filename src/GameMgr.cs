@@ -152,7 +152,7 @@ public class GameMgr : MonoBehaviour
 
 	void Start ()
 	{
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
  		DungoenInfoCall();
 
 		//슬롯 스크린 생성부분

@@ -266,7 +266,7 @@ public class AchieveMgr : MonoBehaviour {
 			_rewardAchieveC[n] = GameMgr._gameMgr._systemDataMgr._rewardAchieveC[n];
 		}
 
-		AcieveBnSlotCreate();
+		AchieveBnSlotCreate();
 		
 		int _nowLevel = int.Parse(PlayerPrefs.GetString("MyLevel"));
 		
@@ -394,7 +394,7 @@ public class AchieveMgr : MonoBehaviour {
 	}
 
 	// ========== 슬롯 생성 시작 ==========//
-	void AcieveBnSlotCreate(){
+	void AchieveBnSlotCreate(){
 		
 		string[] _groupDataName = new string[3]{"AchieveA", "AchieveB", "AchieveC"};
 		float _addY = 325f; // 초기값 혹은 다음값 할당

@@ -14,7 +14,7 @@ public class AutoMove : MonoBehaviour {
 	public bool _isEndDestory; // 종료시점에 자기자신을 파괴
 
 	private GameObject _hero;
-	float i = 0;
+	float _progress = 0;
 	bool _isMove = false;
 	
 	void Awake () {
@@ -31,9 +31,9 @@ public class AutoMove : MonoBehaviour {
 
 	void FixedUpdate () {
 		if(_isMove == true){
-			i += Time.deltaTime * _speed;
-			_hero.transform.localPosition = Vector3.Lerp(_startPos, _endPos, i);
-			if(i >= 1){
+			_progress += Time.deltaTime * _speed;
+			_hero.transform.localPosition = Vector3.Lerp(_startPos, _endPos, _progress);
+			if(_progress >= 1){
 				_isMove = false;
 				EndAction();
 			}

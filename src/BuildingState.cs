@@ -142,10 +142,10 @@ public class BuildingState : MonoBehaviour
 		long _gold = 0L;
 		long _buff = SystemMgr._systemMgr._allBuffEarnGoldUp;
 
-		long _levelByFloat = _level;
+		long _levelLong = _level;
 
 		// Example: level 3, building 2, buff 1 gives (3+2)*100*1 = 500 gold per tick.
-		_gold = (_levelByFloat + _buildingNum) * 100L * _buff;
+		_gold = (_levelLong + _buildingNum) * 100L * _buff;
 
 		return _gold;
 	}
@@ -156,11 +156,11 @@ public class BuildingState : MonoBehaviour
 
 		float _buff = SystemMgr._systemMgr._allBuffLvupGoldDown;
 
-		long _levelByFloat = _level;
+		long _levelLong = _level;
 
 		// Example: level 3, building 2, buff 1.0 gives (3+2+1)*50000 = 300000 gold; the float buff
 		// scales the cost and the result is truncated to long.
-		_gold = (long)(((_levelByFloat + _buildingNum) + 1L) * 50000L * _buff);
+		_gold = (long)(((_levelLong + _buildingNum) + 1L) * 50000L * _buff);
 
 		return _gold;
 	}
@@ -175,8 +175,8 @@ public class BuildingState : MonoBehaviour
 
 	void SoundPlayLevelup()
 	{
-		GameObject _clonePanel = GameObject.Find("Sound_Levelup");
-		GameObject _clone = Instantiate(_clonePanel);
+		GameObject _soundCallObj = GameObject.Find("Sound_Levelup");
+		GameObject _clone = Instantiate(_soundCallObj);
 		_clone.GetComponent<SoundCall>().enabled = true;
 	}
 }

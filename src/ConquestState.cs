@@ -243,8 +243,8 @@ public class ConquestState : MonoBehaviour
 
 	void SoundPlayLevelup()
 	{
-		GameObject _clonePanel = GameObject.Find("Sound_Levelup");
-		GameObject _clone = Instantiate(_clonePanel);
+		GameObject _soundCallObj = GameObject.Find("Sound_Levelup");
+		GameObject _clone = Instantiate(_soundCallObj);
 		_clone.GetComponent<SoundCall>().enabled = true;
 	}
 }

@@ -153,7 +153,7 @@ public class GameMgr : MonoBehaviour
 	void Start ()
 	{
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
- 		DungoenInfoCall();
+ 		DungeonInfoCall();
 
 		//슬롯 스크린 생성부분
 		_screenScrollView = GameObject.Find("ScreenScrollView").transform;
@@ -365,7 +365,7 @@ public class GameMgr : MonoBehaviour
 		GameObject.Find("Label_TapInfo").GetComponent<UILabel>().text = _tapGold.ToString() + " Gold/tap";
 		_fxTapGoldLabel.GetComponent<UILabel>().text = _tapGold.ToString();
 	}
-	void DungoenInfoCall()
+	void DungeonInfoCall()
 	{
 		_selectMap = PlayerPrefs.GetInt("SeleteMap");
 		string _dungeonName = LanguageDataLoad._languageDataLoad._languageDb["TRANS_" + (_selectMap + 15).ToString()];
@@ -563,12 +563,12 @@ public class GameMgr : MonoBehaviour
 	/// Map unlock cost is (index+1) × 10^(index+1) × balance value. Example: index 1 with a value
 	/// of 3 gives 2 × 100 × 3 = 600.
 	/// </summary>
-	public long MapUnlockGold(int _value)
+	public long MapUnlockGold(int _mapId)
 	{
 		long _count = 0;
-		float _valueD = Mathf.Pow(10, (_value+1));
-		long _value2 = _systemDataMgr._mapUnlockValue;
-		_count = (_value + 1) * _value2 * (long)_valueD;
+		float _mapValue = Mathf.Pow(10, (_mapId+1));
+		long _valueD = _systemDataMgr._mapUnlockValue;
+		_count = (_mapId + 1) * _valueD * (long)_mapValue;
 		return _count;
 	}
 
@@ -579,10 +579,10 @@ public class GameMgr : MonoBehaviour
 	public float RandomItemDelayTime(float _value, float _valueB)
 	{
 		//밸런스값 * 버프값
-		float _value2 = _systemDataMgr._randomItemDelayTimeValue;		
-		float _buff = _value2 * (_value + _valueB) * 0.01f;
-		_value2 -= _buff;
-		return _value2;
+		float _delayTime = _systemDataMgr._randomItemDelayTimeValue;		
+		float _buff = _delayTime * (_value + _valueB) * 0.01f;
+		_delayTime -= _buff;
+		return _delayTime;
 	}
 
 	public long RandomItemGetGold()
@@ -628,19 +628,19 @@ public class GameMgr : MonoBehaviour
 		}
 		else
 		{
-			// _zer is the number of whole 10^15 units in _value. Having more units than needed
+			// _quotient is the number of whole 10^15 units in _value. Having more units than needed
 			// always suffices, and having the same number means the remainders must be compared.
-			long _zer = (_value / _cutNumber);
-			if(_zer < _myGoldB)
+			long _quotient = (_value / _cutNumber);
+			if(_quotient < _myGoldB)
 			{
 				_result = true;
 			}
-			else if (_zer == _myGoldB)
+			else if (_quotient == _myGoldB)
 			{
-				// Because _zer * _cutNumber is at most _value here, this modulo gives the same
+				// Because _quotient * _cutNumber is at most _value here, this modulo gives the same
 				// result as _value % _cutNumber.
-				long _rimdr = (_value % (_zer * _cutNumber));
-				if(_rimdr <= _myGold)
+				long _remainder = (_value % (_quotient * _cutNumber));
+				if(_remainder <= _myGold)
 				{
 					_result = true;
 				}
@@ -739,8 +739,8 @@ public class GameMgr : MonoBehaviour
 		float _buffTapGold = this._buffTapGold + _purchaseBuffTapGold;
 		if(_buffTapGold > 0) _buffInfo.text += "★" + _dataText[2] + _buffTapGold.ToString() + "%\n";
 
-		float _buffTapdLvupGold = this._buffTapLvupGold + _purchaseBuffTapLvupGold;
-		if(_buffTapdLvupGold > 0) _buffInfo.text += "★" + _dataText[3] + _buffTapdLvupGold.ToString() + "%\n";
+		float _buffTapLvupGold = this._buffTapLvupGold + _purchaseBuffTapLvupGold;
+		if(_buffTapLvupGold > 0) _buffInfo.text += "★" + _dataText[3] + _buffTapLvupGold.ToString() + "%\n";
 
 		float _buffItemGetTime = this._buffItemGetTime + _purchaseBuffItemGetTime;
 		if(_buffItemGetTime > 0) _buffInfo.text += "★" + _dataText[4] + _buffItemGetTime.ToString() + "%"; //뽑기 상자 획득* 시간감소
@@ -754,18 +754,18 @@ public class GameMgr : MonoBehaviour
 	void BuyGoldA()
 	{
 		//돈
-		long _goldA = 5;
+		long _rubySpendGold = 5;
 
 		//재화
-		long _rubyC = 500000;
-		if( _goldA <= _myRuby )
+		long _goldValue = 500000;
+		if( _rubySpendGold <= _myRuby )
 		{
-			SpendRuby(_goldA);
-			SubmitEventGold(_rubyC);
+			SpendRuby(_rubySpendGold);
+			SubmitEventGold(_goldValue);
 			GameObject.Find("Bn_ShopClose").SendMessage("OnClick");
 
 			string _what = LanguageDataLoad._languageDataLoad._languageDb["TRANS_55"];
-			StartCoroutine( ShowAssetAddMessage(_what, _rubyC) );
+			StartCoroutine( ShowAssetAddMessage(_what, _goldValue) );
 			SoundPlayClear();
 		}
 		else
@@ -776,16 +776,16 @@ public class GameMgr : MonoBehaviour
 
 	void BuyGoldB()
 	{
-		long _goldA = 20;
-		long _rubyC = 10000000;
-		if( _goldA <= _myRuby )
+		long _rubySpendGold = 20;
+		long _goldValue = 10000000;
+		if( _rubySpendGold <= _myRuby )
 		{
-			SpendRuby(_goldA);
-			SubmitEventGold(_rubyC);
+			SpendRuby(_rubySpendGold);
+			SubmitEventGold(_goldValue);
 			GameObject.Find("Bn_ShopClose").SendMessage("OnClick");
 
 			string _what = LanguageDataLoad._languageDataLoad._languageDb["TRANS_55"];
-			StartCoroutine( ShowAssetAddMessage(_what, _rubyC) );
+			StartCoroutine( ShowAssetAddMessage(_what, _goldValue) );
 			SoundPlayClear();
 		}
 		else
@@ -795,32 +795,32 @@ public class GameMgr : MonoBehaviour
 	}
 	
 	void BuyRubyA(){
-		int _goldA = 100;
-		SubmitEventRuby(_goldA);
+		int _rubyValue = 100;
+		SubmitEventRuby(_rubyValue);
 		GameObject.Find("Bn_ShopClose").SendMessage("OnClick");
 
 		string _what = LanguageDataLoad._languageDataLoad._languageDb["TRANS_56"];
-		StartCoroutine( ShowAssetAddMessage(_what, _goldA) );
+		StartCoroutine( ShowAssetAddMessage(_what, _rubyValue) );
 		SoundPlayClear();
 	}
 
 	void BuyRubyB(){
-		int _goldA = 1500;
-		SubmitEventRuby(_goldA);
+		int _rubyValue = 1500;
+		SubmitEventRuby(_rubyValue);
 		GameObject.Find("Bn_ShopClose").SendMessage("OnClick");
 
 		string _what = LanguageDataLoad._languageDataLoad._languageDb["TRANS_56"];
-		StartCoroutine( ShowAssetAddMessage(_what, _goldA) );
+		StartCoroutine( ShowAssetAddMessage(_what, _rubyValue) );
 		SoundPlayClear();
 	}
 
 	void BuyFreeRuby()
 	{
-		int _goldA = 1;
-		SubmitEventRuby(_goldA);
+		int _rubyValue = 1;
+		SubmitEventRuby(_rubyValue);
 		GameObject.Find("Bn_ShopClose").SendMessage("OnClick");
  		string _what = LanguageDataLoad._languageDataLoad._languageDb["TRANS_56"];
-		StartCoroutine( ShowAssetAddMessage(_what, _goldA) );
+		StartCoroutine( ShowAssetAddMessage(_what, _rubyValue) );
 		SoundPlayClear();
 	}
 

@@ -93,32 +93,32 @@ public class ItemMgr : MonoBehaviour
         GameMgr._gameMgr._buffTapGold = _buffCountGroup[2];
         GameMgr._gameMgr._buffTapLvupGold = _buffCountGroup[3];
         GameMgr._gameMgr._buffItemGetTime = _buffCountGroup[4];
-        string[] transTextB = new string[5];
+        string[] _buffName = new string[5];
         for (int i = 0; i < 5;i++ )
         {
-            transTextB[i] = LanguageDataLoad._languageDataLoad._languageDb["TRANS_"+i];
+            _buffName[i] = LanguageDataLoad._languageDataLoad._languageDb["TRANS_"+i];
         }
         // Only buffs above zero get a line.
         _labelEquipItemBuff.text = string.Empty;
         if (_buffCountGroup[0] > 0)
         {
-            _labelEquipItemBuff.text += "\n"+ transTextB[0]+ _buffCountGroup[0].ToString() + "%";
+            _labelEquipItemBuff.text += "\n"+ _buffName[0]+ _buffCountGroup[0].ToString() + "%";
         }
         if (_buffCountGroup[1] > 0)
         {
-            _labelEquipItemBuff.text += "\n" + transTextB[1] + _buffCountGroup[1].ToString() + "%";
+            _labelEquipItemBuff.text += "\n" + _buffName[1] + _buffCountGroup[1].ToString() + "%";
         }
         if (_buffCountGroup[2] > 0)
         {
-            _labelEquipItemBuff.text += "\n" + transTextB[2] + _buffCountGroup[2].ToString() + "%";
+            _labelEquipItemBuff.text += "\n" + _buffName[2] + _buffCountGroup[2].ToString() + "%";
         }
         if (_buffCountGroup[3] > 0)
         {
-            _labelEquipItemBuff.text += "\n" + transTextB[3] + _buffCountGroup[3].ToString() + "%";
+            _labelEquipItemBuff.text += "\n" + _buffName[3] + _buffCountGroup[3].ToString() + "%";
         }
         if (_buffCountGroup[4] > 0)
         {
-            _labelEquipItemBuff.text += "\n" + transTextB[4] + _buffCountGroup[4].ToString() + "%";
+            _labelEquipItemBuff.text += "\n" + _buffName[4] + _buffCountGroup[4].ToString() + "%";
         }
         GameMgr._gameMgr.AllBuffUpdate();
 

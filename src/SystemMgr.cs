@@ -230,7 +230,7 @@ public class SystemMgr : MonoBehaviour
         RebirthMgr._rebirthMgr.SendMessage("CallRebirthInfo", _rebirthInfoTemp);
         BgmCall();
         StartCoroutine(ShowTutorialTap());
-        StartCoroutine(SummitHeroCountGold());
+        StartCoroutine(SubmitHeroCountGold());
     }
 
     public void SubmitGold()
@@ -280,7 +280,7 @@ public class SystemMgr : MonoBehaviour
         _clone.SetActive(true);
     }
 
-    IEnumerator SummitHeroCountGold()
+    IEnumerator SubmitHeroCountGold()
     {
         yield return new WaitForSeconds(1);
         // This local shadows the field of the same name, so the field is not updated here.
@@ -295,7 +295,7 @@ public class SystemMgr : MonoBehaviour
         PlayerPrefs.SetString("MyGold", _myGold.ToString());
         PlayerPrefs.SetString("MyGoldB", _myGoldB.ToString());
         MyGoldToTextLabel();
-        StartCoroutine(SummitHeroCountGold());
+        StartCoroutine(SubmitHeroCountGold());
     }
 
     public void SpendGold(long _value)
@@ -1149,9 +1149,9 @@ public class SystemMgr : MonoBehaviour
     void BuffUiInfo()
     {
         string _buffName = LanguageDataLoad._languageDataLoad._languageDb["TRANS_39"];
-        string _additionalin = LanguageDataLoad._languageDataLoad._languageDb["TRANS_43"];
+        string _up = LanguageDataLoad._languageDataLoad._languageDb["TRANS_43"];
         string _buffName2 = LanguageDataLoad._languageDataLoad._languageDb["TRANS_44"];
-        string _additionalin2 = LanguageDataLoad._languageDataLoad._languageDb["TRANS_40"];
+        string _down = LanguageDataLoad._languageDataLoad._languageDb["TRANS_40"];
 
         // Below the cap, the labels show the next level's cost and effect. At 6 or above they show
         // "MAX" and the current effect.
@@ -1159,45 +1159,45 @@ public class SystemMgr : MonoBehaviour
         {
             _labelBuyBuffEarnGoldUpGold.text = BuffEarnGoldUpLvupGoldCount(_buffEarnGoldUpLv).ToString();
             string _nextBuffEarnGoldUp = BuffEarnGoldUp(_buffEarnGoldUpLv + 1).ToString();
-            _labelBuyBuffEarnGoldUpInfo.text = _buffName + " x" + _nextBuffEarnGoldUp + " " + _additionalin;
+            _labelBuyBuffEarnGoldUpInfo.text = _buffName + " x" + _nextBuffEarnGoldUp + " " + _up;
         }
 
         if (_buffEarnGoldUpLv >= 6)
         {
             _labelBuyBuffEarnGoldUpGold.text = "MAX";
             string _nextBuffEarnGoldUp = BuffEarnGoldUp(_buffEarnGoldUpLv).ToString();
-            _labelBuyBuffEarnGoldUpInfo.text = _buffName + " x" + _nextBuffEarnGoldUp + " " + _additionalin;
+            _labelBuyBuffEarnGoldUpInfo.text = _buffName + " x" + _nextBuffEarnGoldUp + " " + _up;
         }
 
         if (_buffLvupGoldDownLv < 6)
         {
             _labelBuyBuffLvupGoldDownGold.text = BuffLvupGoldDownLvupGoldCount(_buffLvupGoldDownLv).ToString();
             string _nextBuffLvupGoldDown = ((1.0f - BuffLvupGoldDown(_buffLvupGoldDownLv + 1)) * 100.0f).ToString();
-            _labelBuyBuffLvupGoldDownInfo.text = _buffName2 + " " + _nextBuffLvupGoldDown + "% " + _additionalin2;
+            _labelBuyBuffLvupGoldDownInfo.text = _buffName2 + " " + _nextBuffLvupGoldDown + "% " + _down;
         }
 
         if (_buffLvupGoldDownLv >= 6)
         {
             _labelBuyBuffLvupGoldDownGold.text = "MAX";
             string _nextBuffLvupGoldDown = ((1.0f - BuffLvupGoldDown(_buffLvupGoldDownLv)) * 100.0f).ToString();
-            _labelBuyBuffLvupGoldDownInfo.text = _buffName2 + " " + _nextBuffLvupGoldDown + "% " + _additionalin2;
+            _labelBuyBuffLvupGoldDownInfo.text = _buffName2 + " " + _nextBuffLvupGoldDown + "% " + _down;
         }
     }
 
     string RebirthInfo()
     {
         string _rebirthName = LanguageDataLoad._languageDataLoad._languageDb["TRANS_32"];
-        string _nextBuffEarnGoldUp = LanguageDataLoad._languageDataLoad._languageDb["TRANS_38"];
+        string _bonus = LanguageDataLoad._languageDataLoad._languageDb["TRANS_38"];
         string _buffName = LanguageDataLoad._languageDataLoad._languageDb["TRANS_39"];
-        string _additionalin2 = LanguageDataLoad._languageDataLoad._languageDb["TRANS_41"];
+        string _lvupGoldDown = LanguageDataLoad._languageDataLoad._languageDb["TRANS_41"];
         // Builds two parts, the current rebirth state and the next one, joined by "_", with a
         // rebirth count of _rebirthLv - 1.
         string _returnInfo = _rebirthName + ": " + (_rebirthLv - 1).ToString() + "\n";
-        _returnInfo += _nextBuffEarnGoldUp + " " + _buffName + " x" + _rebirthEarnGoldUp.ToString() + " + ";
-        _returnInfo += _additionalin2 + " " + ((1.0f - _rebirthLvupGoldDown) * 100.0f).ToString("f1") + "%";
+        _returnInfo += _bonus + " " + _buffName + " x" + _rebirthEarnGoldUp.ToString() + " + ";
+        _returnInfo += _lvupGoldDown + " " + ((1.0f - _rebirthLvupGoldDown) * 100.0f).ToString("f1") + "%";
         _returnInfo += "_" + _rebirthName + ": " + _rebirthLv.ToString() + "\n";
-        _returnInfo += _nextBuffEarnGoldUp + " : " + _buffName + " x" + RebirthEarnGoldUp(_rebirthLv + 1).ToString() + " + ";
-        _returnInfo += _additionalin2 + " " + ((1.0f - RebirthLvupGoldDown(_rebirthLv + 1)) * 100.0f).ToString("f1") + "%";
+        _returnInfo += _bonus + " : " + _buffName + " x" + RebirthEarnGoldUp(_rebirthLv + 1).ToString() + " + ";
+        _returnInfo += _lvupGoldDown + " " + ((1.0f - RebirthLvupGoldDown(_rebirthLv + 1)) * 100.0f).ToString("f1") + "%";
         return _returnInfo;
     }
 
@@ -1270,19 +1270,19 @@ public class SystemMgr : MonoBehaviour
         else // [조건문] 계산 하고자 하는 수가 _cutNumber보다 큰 경우
         {
             // For larger values the B part is compared first. Only on a tie is the remainder
-            // checked against _myGold. Example: _value 2.5e15 gives _numberA = 2; with _myGoldB =
+            // checked against _myGold. Example: _value 2.5e15 gives _quotient = 2; with _myGoldB =
             // 2 it needs _myGold >= 5e14.
-            long _numberA = _value / _cutNumber;
-            if (_numberA < _myGoldB)
+            long _quotient = _value / _cutNumber;
+            if (_quotient < _myGoldB)
             {
                 _canSpend = true;
             }
-            else if (_numberA == _myGoldB)
+            else if (_quotient == _myGoldB)
             {
-                // _numberA is at least 1 in this branch, so the modulus is never zero. It equals
+                // _quotient is at least 1 in this branch, so the modulus is never zero. It equals
                 // _value % _cutNumber.
-                long _numberB = _value % (_numberA * _cutNumber);
-                if (_numberB <= _myGold)
+                long _remainder = _value % (_quotient * _cutNumber);
+                if (_remainder <= _myGold)
                 {
                     _canSpend = true;
                 }
@@ -1384,54 +1384,54 @@ public class SystemMgr : MonoBehaviour
     public static string KMBMaker(double num) // [함수] 알파벳 표시기
     {
         string unit = string.Empty;
-        double newTp = 0;
+        double shortNum = 0;
 
         if (num < 1000) // 0 ~ 1000 미만 일 경우
         {
-            newTp = num;
+            shortNum = num;
             unit = string.Empty;
         }
         else if (num >= 1000 && num < 1000000) // 1000 ~ 100만 미만 일 경우
         {
-            newTp = (num / 1000.0);
+            shortNum = (num / 1000.0);
             unit = "K";
         }
         else if (num >= 1000000 && num < 1000000000) // 100만 ~ 10억 미만 일 경우
         {
-            newTp = (num / 1000000.0);
+            shortNum = (num / 1000000.0);
             unit = "M";
         }
         else if (num >= 1000000000 && num < 1000000000000) // 10억 ~ 1조 미만 일 경우
         {
-            newTp = (num / 1000000000.0);
+            shortNum = (num / 1000000000.0);
             unit = "B";
         }
         else if (num >= 1000000000000 && num < 1000000000000000) // 1조 ~ 1000조 미만 일 경우
         {
-            newTp = (num / 1000000000000.0);
+            shortNum = (num / 1000000000000.0);
             unit = "T";
         }
         else if (num >= 1000000000000000 && num < 1000000000000000000) // 1000조 ~ 100경 미만 일 경우
         {
-            newTp = (num / 1000000000000000.0);
+            shortNum = (num / 1000000000000000.0);
             unit = "P";
         }
         else if (num >= 1000000000000000000 && num < 1000000000000000000000.0) // 100경 ~ 10해 미만 일 경우
         {
-            newTp = (num / 1000000000000000000.0);
+            shortNum = (num / 1000000000000000000.0);
             unit = "E";
         }
         else if (num >= 1000000000000000000000.0 && num < 1000000000000000000000000.0) // 10해 ~ 1자 미만 일 경우
         {
-            newTp = (num / 1000000000000000000000.0);
+            shortNum = (num / 1000000000000000000000.0);
             unit = "Z";
         }
         else // 그 이상 일 경우
         {
-            newTp = (num / 1000000000000000000000000.0);
+            shortNum = (num / 1000000000000000000000000.0);
             unit = "Y";
         }        
 
-        return newTp.ToString("f2") + unit;
+        return shortNum.ToString("f2") + unit;
     }
 }

@@ -21,8 +21,8 @@ public class UnitMove : MonoBehaviour
     private TextMesh _heroGoldText;
     public GameObject _fxGold;
 
-    private float _i;
-    private float _pp;
+    private float _progress;
+    private float _elapsedTime;
 
     public enum UnitState
     {
@@ -43,7 +43,7 @@ public class UnitMove : MonoBehaviour
 
 
         _homeObj = GameObject.Find("Home");
-        _i = 0.0f;
+        _progress = 0.0f;
 
         _speed = SystemMgr._systemMgr._unitSpeed;
         _digTime = SystemMgr._systemMgr._unitDigTime;
@@ -75,33 +75,33 @@ public class UnitMove : MonoBehaviour
 
     void Update()
     {
-        _pp += Time.deltaTime;
+        _elapsedTime += Time.deltaTime;
         if (_unitState == UnitState.GoMine)
         {
-            // _i runs from 0 to 1, so one leg takes 1/_speed seconds; with _speed 0.5 that is 2
-            // seconds.
-            _i += Time.deltaTime * _speed;
+            // _progress runs from 0 to 1, so one leg takes 1/_speed seconds; with _speed 0.5 that is
+            // 2 seconds.
+            _progress += Time.deltaTime * _speed;
 
-            transform.position = Vector3.Lerp(_homePos, _targetPos, _i);
+            transform.position = Vector3.Lerp(_homePos, _targetPos, _progress);
 
-            if (_i >= 1.0f)
+            if (_progress >= 1.0f)
             {
                 _unitState = UnitState.DigGold;
-                _i = 0;
+                _progress = 0;
 
                 StartCoroutine(DigAction());
             }
         }
         else if (_unitState == UnitState.GoHome)
         {
-            _i += Time.deltaTime * _speed;
+            _progress += Time.deltaTime * _speed;
 
-            transform.position = Vector3.Lerp(_targetPos, _homePos, _i);
+            transform.position = Vector3.Lerp(_targetPos, _homePos, _progress);
 
-            if (_i >= 1.0f)
+            if (_progress >= 1.0f)
             {
                 _unitState = UnitState.StateHome;
-                _i = 0;
+                _progress = 0;
 
                 StartCoroutine(HomeAction());
 
@@ -190,7 +190,7 @@ public class UnitMove : MonoBehaviour
 
         Destroy(_targetObj);
         _unitState = UnitState.GoHome;
-        _i = 0;
+        _progress = 0;
 
         if (_homePos.x > _targetPos.x)
         {
@@ -207,7 +207,7 @@ public class UnitMove : MonoBehaviour
     {
         yield return new WaitForSeconds(Random.Range(0.1f, 0.3f));
         _unitState = UnitState.GoMine;
-        _i = 0;
+        _progress = 0;
 
 
 

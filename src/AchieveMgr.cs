@@ -402,8 +402,7 @@ public class AchieveMgr : MonoBehaviour {
 		// ================= 그룹A 슬롯 생성 ===================//
 		
 		for(int i=0; i < 7; i++){
-			GameObject _newBnObj = GameObject.Instantiate(_bnAchieveOrigin);
-			_bnAchieveAGroup[i] = _newBnObj;
+			_bnAchieveAGroup[i] = GameObject.Instantiate(_bnAchieveOrigin);
 			_bnAchieveAGroup[i].name = _groupDataName[0] + i.ToString();
 			_bnAchieveAGroup[i].transform.parent = _groupAchieveAll[0].transform;
 			_bnAchieveAGroup[i].transform.localScale = new Vector3(1f, 1f, 1f);
@@ -417,8 +416,7 @@ public class AchieveMgr : MonoBehaviour {
 		}
 		_addY = 325f; // 초기값 혹은 다음값 할당
 		for(int i=0; i < 7; i++){
-			GameObject _newBnObj = GameObject.Instantiate(_bnAchieveOrigin);
-			_bnAchieveBGroup[i] = _newBnObj;
+			_bnAchieveBGroup[i] = GameObject.Instantiate(_bnAchieveOrigin);
 			_bnAchieveBGroup[i].name = _groupDataName[1] + i.ToString();	
 			_bnAchieveBGroup[i].transform.parent = _groupAchieveAll[1].transform;
 			_bnAchieveBGroup[i].transform.localScale = new Vector3(1f, 1f, 1f);
@@ -431,8 +429,7 @@ public class AchieveMgr : MonoBehaviour {
 		}
 		_addY = 325f;
 		for(int i=0; i < 7; i++){
-			GameObject _newBnObj = GameObject.Instantiate(_bnAchieveOrigin);
-			_bnAchieveCGroup[i] = _newBnObj;
+			_bnAchieveCGroup[i] = GameObject.Instantiate(_bnAchieveOrigin);
 			_bnAchieveCGroup[i].name = _groupDataName[2] + i.ToString();	
 			_bnAchieveCGroup[i].transform.parent = _groupAchieveAll[2].transform;
 			_bnAchieveCGroup[i].transform.localScale = new Vector3(1f, 1f, 1f);

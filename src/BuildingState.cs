@@ -139,30 +139,23 @@ public class BuildingState : MonoBehaviour
 
 	long GetGoldCount(int _level)
 	{
-		long _gold = 0L;
 		long _buff = SystemMgr._systemMgr._allBuffEarnGoldUp;
 
 		long _levelLong = _level;
 
 		// Example: level 3, building 2, buff 1 gives (3+2)*100*1 = 500 gold per tick.
-		_gold = (_levelLong + _buildingNum) * 100L * _buff;
-
-		return _gold;
+		return (_levelLong + _buildingNum) * 100L * _buff;
 	}
 
 	long LevelupGold(int _level)
 	{
-		long _gold = 0L;
-
 		float _buff = SystemMgr._systemMgr._allBuffLvupGoldDown;
 
 		long _levelLong = _level;
 
 		// Example: level 3, building 2, buff 1.0 gives (3+2+1)*50000 = 300000 gold; the float buff
 		// scales the cost and the result is truncated to long.
-		_gold = (long)(((_levelLong + _buildingNum) + 1L) * 50000L * _buff);
-
-		return _gold;
+		return (long)(((_levelLong + _buildingNum) + 1L) * 50000L * _buff);
 	}
 
 

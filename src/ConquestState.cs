@@ -228,9 +228,7 @@ public class ConquestState : MonoBehaviour
 	/// </summary>
 	long LevelupGold(int _level)
 	{
-		long _gold = _lvUpGold;
-		
-		return _gold;
+		return _lvUpGold;
 	}
 
 

@@ -318,8 +318,7 @@ public class GameMgr : MonoBehaviour
 		if(CanGoldSpend(_tapLvUpGold)) {
  			SpendGold(_tapLvUpGold);
 			// The level is saved first because TapGoldInfoUpdate reads it back from PlayerPrefs.
-			int tempTapLv = _tapLv + 1;
-			PlayerPrefs.SetInt("TapLv",tempTapLv);
+			PlayerPrefs.SetInt("TapLv",_tapLv + 1);
 			TapGoldInfoUpdate();
 			MyLevelUp(1);
 			FxObjCopyShow(_fxLvup,_fxLvup.transform.parent.gameObject);
@@ -456,11 +455,9 @@ public class GameMgr : MonoBehaviour
 	/// </summary>
 	public long SlotOpenGoldCount(int _slotId)
 	{
-		long _value = 0;
 		long _valueD = _systemDataMgr._slotOpenGoldValue; //슬롯 오픈 밸런스 값
 		long _mapValue = (long)Mathf.Pow(10, _selectMap + 1); //지역의 가치
-		_value = (_slotId * _slotId) * _mapValue * _valueD;
-		return _value;
+		return (_slotId * _slotId) * _mapValue * _valueD;
 	}
 	public long UnitDigGold(int _lv)
 	{
@@ -565,11 +562,9 @@ public class GameMgr : MonoBehaviour
 	/// </summary>
 	public long MapUnlockGold(int _mapId)
 	{
-		long _count = 0;
 		float _mapValue = Mathf.Pow(10, (_mapId+1));
 		long _valueD = _systemDataMgr._mapUnlockValue;
-		_count = (_mapId + 1) * _valueD * (long)_mapValue;
-		return _count;
+		return (_mapId + 1) * _valueD * (long)_mapValue;
 	}
 
 	/// <summary>
@@ -599,10 +594,8 @@ public class GameMgr : MonoBehaviour
 	}
 	public long HelpGetGoldValue()
 	{
-		long _value = 0;
 		long _valueD = _systemDataMgr._helpRewardGoldValue;
-		_value = _valueD;
-		return _value;
+		return _valueD;
 	}
 
 

@@ -28,8 +28,7 @@ public class ItemState : MonoBehaviour
     {
         _itemCount = PlayerPrefs.GetInt("Item_" + _itemId.ToString());
         // 이름 불러오기
-        string _trans = LanguageDataLoad._languageDataLoad._languageDb["TRANS_"+(_itemId+105)];
-        _itemName = _trans;
+        _itemName = LanguageDataLoad._languageDataLoad._languageDb["TRANS_"+(_itemId+105)];
         _labelItemName.text = _itemName;
         _labelItemCount.text = _itemCount.ToString();
         _itemImg.spriteName = "Icon_Item_" + _itemId.ToString();

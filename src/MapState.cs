@@ -60,8 +60,7 @@ public class MapState : MonoBehaviour
             _iconIsSelectMap.SetActive(true);
         }
         // 이름 불러오기
-        string _trans = LanguageDataLoad._languageDataLoad._languageDb["TRANS_" + (_mapId + 15)];
-        _mapName = _trans;
+        _mapName = LanguageDataLoad._languageDataLoad._languageDb["TRANS_" + (_mapId + 15)];
         _labelMapName.text = _mapName;
 
         if (_mapLv < 1)
@@ -151,8 +150,7 @@ public class MapState : MonoBehaviour
             GameMgr._gameMgr.SpendGold(_mapUnlockGold);
             // For a locked map this raises the level from 0 to 1, and MapStateStart then redraws
             // it as unlocked.
-            int _maxLv = _mapLv + 1;
-            PlayerPrefs.SetInt("MapLv_" + _mapId.ToString(), _maxLv);
+            PlayerPrefs.SetInt("MapLv_" + _mapId.ToString(), _mapLv + 1);
             MapStateStart();
             GameMgr._gameMgr.SendMessage("SoundPlayLevelup");
         }

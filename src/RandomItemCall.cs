@@ -110,8 +110,7 @@ public class RandomItemCall : MonoBehaviour {
 
 		if(_random == 0){
 			// Range(0,10) excludes 10, so item ids are 0 to 9, matching the ItemSlot_ objects.
-			int _randomB = UnityEngine.Random.Range(0,10);
-			_itemId = _randomB;
+			_itemId = UnityEngine.Random.Range(0,10);
 			CallItemInfo();
 			ItemSaveUpdate(_itemId);
 		}else if(_random > 0){

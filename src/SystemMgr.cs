@@ -100,8 +100,7 @@ public class SystemMgr : MonoBehaviour
         // "MyLevelLong" so levels past the int range can be stored.
         if (PlayerPrefs.HasKey("MyLevelLong") == false)
         {
-            int _myLevelTemp = PlayerPrefs.GetInt("MyLevel");
-            PlayerPrefs.SetString("MyLevelLong", _myLevelTemp.ToString());
+            PlayerPrefs.SetString("MyLevelLong", PlayerPrefs.GetInt("MyLevel").ToString());
         }
 
         _myLevel = long.Parse(PlayerPrefs.GetString("MyLevelLong"));
@@ -226,8 +225,7 @@ public class SystemMgr : MonoBehaviour
         // per-second income and the tutorial hide.
         StartCoroutine(SpawnUnit());
         RebirthMgr._rebirthMgr.SendMessage("CanRebirthCheck");
-        string _rebirthInfoTemp = RebirthInfo();
-        RebirthMgr._rebirthMgr.SendMessage("CallRebirthInfo", _rebirthInfoTemp);
+        RebirthMgr._rebirthMgr.SendMessage("CallRebirthInfo", RebirthInfo());
         BgmCall();
         StartCoroutine(ShowTutorialTap());
         StartCoroutine(SubmitHeroCountGold());
@@ -922,24 +920,18 @@ public class SystemMgr : MonoBehaviour
 
     int UnitCount(int _lv)
     {
-        int _state = 0;
-        _state = _lv;
-        return _state;
+        return _lv;
     }
 
     long UnitDigGold(int _lv)
     {
-        long _state = 0;
         int _bonus = _lv.ToString().Length;
-        _state = _lv * 2 * _bonus * _allBuffEarnGoldUp;
-        return _state;
+        return _lv * 2 * _bonus * _allBuffEarnGoldUp;
     }
 
     float UnitSpeed(int _lv)
     {
-        float _state = 0;
-        _state = 0.1f + (_lv * 0.01f);
-        return _state;
+        return 0.1f + (_lv * 0.01f);
     }
 
     float UnitDigTime(int _lv)
@@ -957,31 +949,23 @@ public class SystemMgr : MonoBehaviour
 
     float UnitCriRate(int _lv)
     {
-        float _state = 0;
-        _state = 5 + _lv * 0.2f;
-        return _state;
+        return 5 + _lv * 0.2f;
     }
 
     long HomeLevel(int _lv)
     {
-        long _state = 0;
         int _bonus = _lv.ToString().Length;
-        _state = _lv * _bonus * _allBuffEarnGoldUp;
-        return _state;
+        return _lv * _bonus * _allBuffEarnGoldUp;
     }
 
     float FeverCharge(int _lv)
     {
-        float _state = 0;
-        _state = _lv * 0.5f;
-        return _state;
+        return _lv * 0.5f;
     }
 
     float SkillCooltime(int _lv)
     {
-        float _state = 0;
-        _state = 0.01f + _lv * 0.005f;
-        return _state;
+        return 0.01f + _lv * 0.005f;
     }
 
     long LevelupGoldCount(int _lv)
@@ -1067,9 +1051,7 @@ public class SystemMgr : MonoBehaviour
 
     int BuffEarnGoldUp(int _lv)
     {
-        int _num = 0;
-        _num = _lv;
-        return _num;
+        return _lv;
     }
 
     float BuffLvupGoldDown(int _lv)
@@ -1090,9 +1072,7 @@ public class SystemMgr : MonoBehaviour
 
     int RebirthEarnGoldUp(int _lv)
     {
-        int _num = 0;
-        _num = _lv;
-        return _num;
+        return _lv;
     }
 
     float RebirthLvupGoldDown(int _lv)
@@ -1129,9 +1109,7 @@ public class SystemMgr : MonoBehaviour
 
     float AllBuffLvupGoldDown()
     {
-        float _num = 0;
-        _num = _buffLvupGoldDown * _rebirthLvupGoldDown;
-        return _num;
+        return _buffLvupGoldDown * _rebirthLvupGoldDown;
     }
 
     void AllNeedGoldCount()
@@ -1203,12 +1181,10 @@ public class SystemMgr : MonoBehaviour
 
     GameObject RandomHeroObjCall()
     {
-        GameObject _callObj = null;
         // Random.Range with int arguments excludes the upper bound, so it picks index 0 to 8 and
         // _object needs at least 9 entries.
         int _randomObj = Random.Range(0, 9);
-        _callObj = _heroObjGroup._object[_randomObj];
-        return _callObj;
+        return _heroObjGroup._object[_randomObj];
     }
 
     void BgmCall()

@@ -235,12 +235,9 @@ public class UnitMove : MonoBehaviour
 
     GameObject RandomMonsterCall()
     {
-        GameObject targetObject = null;
         int rand = Random.Range(0, 6);
 
-        targetObject = _monsterObjGroup._object[rand];
-
-        return targetObject;
+        return _monsterObjGroup._object[rand];
     }
 
     IEnumerator ShowFxGold()

@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class MapMgr : MonoBehaviour
 {
-	public MapMgr()
-	{
-	}
 	public static MapMgr _mapMgr;
 	void Awake()
 	{

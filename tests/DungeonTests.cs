@@ -1,4 +1,4 @@
-// Main scene, dungeons (JOBS.md 4-9, 12), then the GameMgr gold and price rules they rest on.
+// Main scene, dungeons, then the GameMgr gold and price rules they rest on.
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -52,7 +52,7 @@ public class DungeonTests
 	}
 
 	[Fact]
-	public void Job4_DungeonSlots_PopupOpenLevelUpHoldUnlockAndPay()
+	public void DungeonSlots_PopupOpenLevelUpHoldUnlockAndPay()
 	{
 		Start();
 		Click("Slot_1");
@@ -91,7 +91,7 @@ public class DungeonTests
 	}
 
 	[Fact]
-	public void Job5_TapGold_PaysLevelsUpAndTapBoxSlides()
+	public void TapGold_PaysLevelsUpAndTapBoxSlides()
 	{
 		Start();
 		KingdomStill();
@@ -117,7 +117,7 @@ public class DungeonTests
 	}
 
 	[Fact]
-	public void Job6_Maps_ClickUnlockChangeAndOtherMapsPay()
+	public void Maps_ClickUnlockChangeAndOtherMapsPay()
 	{
 		Start();
 		Assert.Equal(T(15), Text("Label_DungeonName"));
@@ -149,7 +149,7 @@ public class DungeonTests
 	}
 
 	[Fact]
-	public void Job7_OfflineEarnings_AtStartOnReturnAndSaved()
+	public void OfflineEarnings_AtStartOnReturnAndSaved()
 	{
 		Start();
 		Away(10);
@@ -180,7 +180,7 @@ public class DungeonTests
 	}
 
 	[Fact]
-	public void Job8_RandomChest_CountdownRollAndItem()
+	public void RandomChest_CountdownRollAndItem()
 	{
 		Start(() => { Data("RandomItemDelayTimeValue", "10"); Data("RandomItemValue", "1"); });
 		Wait(6); // counts down from when the slots are laid out (~2 s)
@@ -208,7 +208,7 @@ public class DungeonTests
 	}
 
 	[Fact]
-	public void Job9_Items_ToggleCheatMakeEquip()
+	public void Items_ToggleCheatMakeEquip()
 	{
 		Start(() => Set("Map_0_SlotLv_1", 41));
 		Click("Bn_OpenEquip");
@@ -233,7 +233,7 @@ public class DungeonTests
 	}
 
 	[Fact]
-	public void Job12_HeroHelp_CallsUpToMaxAndItemReward()
+	public void HeroHelp_CallsUpToMaxAndItemReward()
 	{
 		Start(() =>
 		{

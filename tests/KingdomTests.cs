@@ -1,4 +1,4 @@
-// JOBS.md 17-26: the kingdom and the Rebirth scene.
+// The kingdom and the Rebirth scene.
 using System;
 using System.Linq;
 using UnityEngine;

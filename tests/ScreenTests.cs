@@ -1,5 +1,5 @@
-// Jobs 10, 11, 13, 14, 15, 16 of JOBS.md: shop, achievements, mini game, rate popup, back key,
-// sound, tutorial and quit, played in the Main scene.
+// Shop, achievements, mini game, rate popup, back key, sound, tutorial and quit, played in the
+// Main scene.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Start jobs (JOBS.md 1-3): first start and data check, Login, language.
+// Start: first start and data check, Login, language.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -76,10 +76,10 @@ public class StartTests
 		try { body(); } finally { CultureInfo.CurrentUICulture = _old; }
 	}
 
-	// ---------- job tests ----------
+	// ---------- play ----------
 
 	[Fact]
-	public void Job1_FirstStart_SeedsSaveAndStoresNewerServerData()
+	public void FirstStart_SeedsSaveAndStoresNewerServerData()
 	{
 		using DataServer _server = new DataServer();
 		Play.Fresh(_server.Url);
@@ -97,7 +97,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job2_Login_StartOpensIntroOnFirstRunThenIntroOpensMain()
+	public void Login_StartOpensIntroOnFirstRunThenIntroOpensMain()
 	{
 		Play.Fresh();
 		Engine.LoadScene("Install");
@@ -116,7 +116,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void Job3_Language_ButtonStoresChoiceAndNextStartShowsIt()
+	public void Language_ButtonStoresChoiceAndNextStartShowsIt()
 	{
 		WithCulture("en-US", () =>
 		{

@@ -950,10 +950,10 @@ public class GameMgr : MonoBehaviour
 
 	void BuffUiInfo()
 	{
-		string _delayEarnGold = LanguageDataLoad._languageDataLoad._languageDb["TRANS_39"];
+		string _earnGold = LanguageDataLoad._languageDataLoad._languageDb["TRANS_39"];
 		string _up = LanguageDataLoad._languageDataLoad._languageDb["TRANS_43"];
 		
-		string _delayLvupGold = LanguageDataLoad._languageDataLoad._languageDb["TRANS_44"];
+		string _lvupGold = LanguageDataLoad._languageDataLoad._languageDb["TRANS_44"];
 		string _down = LanguageDataLoad._languageDataLoad._languageDb["TRANS_40"];
 		
 		string _itemGetTime = LanguageDataLoad._languageDataLoad._languageDb["TRANS_4"];
@@ -971,14 +971,14 @@ public class GameMgr : MonoBehaviour
 			// The label shows the percentage the next purchase would reach, which is the current
 			// value plus one 10% step.
 			string _value = (_purchaseBuffEarnGold + 10).ToString();
-			_labelEarnGoldInfo.text = _delayEarnGold + " " + _value + "% " + _up;
+			_labelEarnGoldInfo.text = _earnGold + " " + _value + "% " + _up;
 
 		}
 
 		if(_purchaseBuffLv_0 >= 10){
 			_labelEarnGoldText.text = "MAX";
 			string _value = (_purchaseBuffEarnGold).ToString();
-			_labelEarnGoldInfo.text = _delayEarnGold + " " + _value + "% " + _up;	
+			_labelEarnGoldInfo.text = _earnGold + " " + _value + "% " + _up;	
 		}
 
 
@@ -986,14 +986,14 @@ public class GameMgr : MonoBehaviour
 		{
 			_labelLvupGoldText.text = PurchaseBuffNeedRuby(_purchaseBuffLv_1).ToString();
 			string _value = (_purchaseBuffLvupGold + 1).ToString();
-			_labelLvupGoldInfo.text = _delayLvupGold + " " + _value + "% " + _down;
+			_labelLvupGoldInfo.text = _lvupGold + " " + _value + "% " + _down;
 
 		}
 		if(_purchaseBuffLv_1 >= 10)
 		{
 			_labelLvupGoldText.text = "MAX";
 			string _value = (_purchaseBuffLvupGold).ToString();
-			_labelLvupGoldInfo.text = _delayLvupGold + " " + _value + "% " + _down;
+			_labelLvupGoldInfo.text = _lvupGold + " " + _value + "% " + _down;
 		}
 		if(_purchaseBuffLv_4 < 10)
 		{

@@ -594,8 +594,7 @@ public class GameMgr : MonoBehaviour
 	}
 	public long HelpGetGoldValue()
 	{
-		long _valueD = _systemDataMgr._helpRewardGoldValue;
-		return _valueD;
+		return _systemDataMgr._helpRewardGoldValue;
 	}
 
 
